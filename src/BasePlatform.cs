@@ -31,8 +31,8 @@ public class BasePlatform : MonoBehaviour {
     }
 
     protected virtual bool OnCollideWithPlayer (JumperController jumper) {
-        // Passes an empty chunk name, so lastTouchedChunk is cleared for bounces from this path.
-        if (jumper.OnCollidedWithPlatform(speedOnCollision, false, string.Empty))
+        // Passes the platform, so the bounce records its chunk's name.
+        if (jumper.OnCollidedWithPlatform(this))
         {
             AudioController.Play("PlatformJump");
             return true;

@@ -29,6 +29,14 @@ public class DebugX : MonoBehaviour
         Debug.DrawLine(allPoints[1], allPoints[2], col); //LFT-FRT
         Debug.DrawLine(allPoints[2], allPoints[3], col); //BOT-FRT
         Debug.DrawLine(allPoints[3], allPoints[0], col); //RHT-FRT
+        Debug.DrawLine(allPoints[4], allPoints[5], col); //TOP-BCK
+        Debug.DrawLine(allPoints[5], allPoints[6], col); //LFT-BCK
+        Debug.DrawLine(allPoints[6], allPoints[7], col); //BOT-BCK
+        Debug.DrawLine(allPoints[7], allPoints[4], col); //RHT-BCK
+        Debug.DrawLine(allPoints[0], allPoints[4], col); //TOP-RHT
+        Debug.DrawLine(allPoints[1], allPoints[5], col); //TOP-LFT
+        Debug.DrawLine(allPoints[2], allPoints[6], col); //BOT-LFT
+        Debug.DrawLine(allPoints[3], allPoints[7], col); //BOT-RHT
     }
 
     /// <summary>

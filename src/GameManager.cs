@@ -59,8 +59,8 @@ public class GameManager : Singleton<GameManager> {
         characterCamera.Setup(currentPet.transform);
         platformManager.Setup(currentPet.transform);
 
-        // Reports the argument, which is INVALID_ITEM_ID when the saved item was used.
-        Singleton<UnityAnalyticsIntegration>.Instance.JumperUsedPerRun(itemId);
+        // Reports the item actually used, the saved one when none was given.
+        Singleton<UnityAnalyticsIntegration>.Instance.JumperUsedPerRun(CurrentItemId);
         Singleton<ScreensManager>.Instance.ChangeScreen(ScreensManager.ScreenIndex.GAMEPLAY_SCREEN);
         // Run counters are reset at the end of Play.
         RunStatus.Reset();

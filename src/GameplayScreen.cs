@@ -62,11 +62,14 @@ public class GameplayScreen : BaseScreen
     }
 
     /// <summary>
-    /// Unity calls this with true on pause and false on resume, and both open the pause popup.
+    /// Unity calls this with true on pause and false on resume. Only a pause opens the popup.
     /// </summary>
     public void OnApplicationPause(bool paused) 
 	{
-        PauseGame();
+        if (paused)
+        {
+            PauseGame();
+        }
 	}
 
     public override void OnClickBackButton()

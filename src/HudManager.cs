@@ -58,6 +58,9 @@ public class HudManager : Singleton<HudManager>
 			case ScreensManager.ScreenIndex.INTER_GAME_SCREEN:
 				SetupForIntergames();
 			break;
+			case ScreensManager.ScreenIndex.INVENTORY_SCREEN:
+				SetupForInventory();
+			break;
 			case ScreensManager.ScreenIndex.PRIZE_SCREEN:
 				SetupForPrizeScreen();
 			break;
@@ -202,9 +205,6 @@ public class HudManager : Singleton<HudManager>
 		rightButtonFeedback.SetActive(false);
 	}
 
-	/// <summary>
-	/// No case in UpdateHud reaches this layout.
-	/// </summary>
 	private void SetupForInventory()
 	{
 		titleScreenButtonsGroup.SetActive(false);

@@ -32,6 +32,7 @@ public class IntergameScreen : BaseScreen
 
 	public override void Enter(GameObject callbackTarget, string callback)
 	{
+		gameObject.SetActive(true);
 		StringTable.ReplaceTextsInChildren(this.gameObject);
 		ShowGetCoinsBanner();
 		ShowGetItemBanner();
@@ -63,6 +64,7 @@ public class IntergameScreen : BaseScreen
 
 	public override void Exit(GameObject callbackTarget, string callback)
 	{
+		gameObject.SetActive(false);
 		callbackTarget.SendMessage(callback);
 	}
 
@@ -165,7 +167,7 @@ public class IntergameScreen : BaseScreen
 	{
 		PlayerStatus.SaveLastPrizeTimeIndex(PlayerStatus.GetLastPrizeTimeIndex()+1);
 		// The index has already been advanced, so the next wait uses the following entry of
-		// minutesToGiveCoin. If the index is past the end of the list, it throws.
+		// minutesToGiveCoin.
 		PlayerStatus.SaveNextPrizeTime(DateTime.Now.AddMinutes(minutesToGiveCoin[PlayerStatus.GetLastPrizeTimeIndex()]).ToString("MM/dd/yyyy hh:mm:ss.fff tt"));
 		PlayerStatus.SaveClaimedPrizeTime();
 		ShowGetPrizeBanner();

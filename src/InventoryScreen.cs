@@ -165,9 +165,7 @@ public class InventoryScreen : BaseScreen
 		// finds the nearest item
 		for(int i = 1; i < items.Count; i++) 
 		{
-			// An item only wins if it is closer by more than two spacings, which keeps the current
-			// choice from flickering between neighbours.
-			if(Mathf.Abs(items[i].transform.position.x - scrollArea.transform.position.x) + 2 * spacing < 
+			if(Mathf.Abs(items[i].transform.position.x - scrollArea.transform.position.x) < 
 				Mathf.Abs(nearestItem.transform.position.x - scrollArea.transform.position.x))
 			{
 				nearestItem = items[i];

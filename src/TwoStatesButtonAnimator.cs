@@ -67,9 +67,13 @@ public class TwoStatesButtonAnimator : MonoBehaviour
 	
 	private void StartBlinking()
 	{
+		InvokeRepeating("ToggleActiveSprite", 0, blinkInterval);
 	}
 	
 	private void ToggleActiveSprite()
 	{
+		bool upShown = sprites[0].activeSelf;
+		sprites[0].SetActive(!upShown);
+		sprites[1].SetActive(upShown);
 	}
 }

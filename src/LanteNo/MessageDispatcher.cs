@@ -14,13 +14,12 @@ namespace LanteNo
 		
 		private MessageDispatcher ()
 		{
-			// Keyed by dispatch time, so two delayed telegrams for the same time make Add throw.
-			priorityQ = new SortedDictionary<double, Telegram>();
+			priorityQ = new List<Telegram>();
 		}
 		
 		private static MessageDispatcher instance = new MessageDispatcher();
 	
-		private SortedDictionary<double, Telegram> priorityQ;
+		private List<Telegram> priorityQ;
 
 		private void Discharge(ref BaseGameEntity pReceiver, Telegram msg)
 		{
@@ -67,7 +66,7 @@ namespace LanteNo
 				telegram.DispatchTime = currentTime + delay;
 
 				//and put it in the queue
-				priorityQ.Add(telegram.DispatchTime, telegram);
+				priorityQ.Add(telegram);
 
 		  	}
 		}
@@ -101,7 +100,7 @@ namespace LanteNo
 				telegram.DispatchTime = currentTime + delay;
 
 				//and put it in the queue
-				priorityQ.Add(telegram.DispatchTime, telegram);
+				priorityQ.Add(telegram);
 
 		  	}
 		}
@@ -184,13 +183,12 @@ namespace LanteNo
 
 		public void DispatchMessage(MessageType message, object extraInfo, MessageChannel channel)
 		{
-			// Receiver 0 is passed only because the overload requires one; it must resolve to an
-			// entity or nothing is sent.
+			// Sent to every entity on the channel.
 			DispatchMessage((double)(SEND_MSG_IMMEDIATELY),
 							SENDER_ID_IRRELEVANT,
-                            0,
                             message,
                             extraInfo,
+                            true,
                             channel);
 		}
 
@@ -201,9 +199,9 @@ namespace LanteNo
 		{
 			double currentTime = Time.time;
 
-			List<Telegram> telegrams = new List<Telegram>(priorityQ.Values);
 			TelegramComparer<Telegram> cmp = new TelegramComparer<Telegram>();
-			telegrams.Sort(cmp);
+			priorityQ.Sort(cmp);
+			List<Telegram> telegrams = new List<Telegram>(priorityQ);
 
 			// The loop stops at the first telegram not yet due, relying on ascending sort by time.
 			while((telegrams.Count > 0) && 
@@ -218,8 +216,8 @@ namespace LanteNo
 				// Send the Telegram to the Entity
 				Discharge(ref pReceiver, t);
 
-				// Remove it from the queue
-				priorityQ.Remove(telegrams[0].DispatchTime);
+				// Remove it from the queue, sorted the same way, so it is the first there too
+				priorityQ.RemoveAt(0);
 				telegrams.RemoveAt(0);
 			}
 		}

@@ -1,0 +1,7 @@
+namespace LanteNo
+{
+    public enum MessageType
+    {
+        NO_MESSAGE
+    }
+}

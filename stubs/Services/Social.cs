@@ -1,0 +1,63 @@
+// Stand-in for Unity's social API (UnityEngine.Social, UnityEngine.SocialPlatforms): there is no
+// game service, so sign-in fails unless a test sets Social.SignInSucceeds; reports are printed.
+using System;
+
+namespace UnityEngine.SocialPlatforms
+{
+    public interface IUserProfile { string userName { get; } }
+    public interface ILocalUser : IUserProfile
+    {
+        void Authenticate(Action<bool> callback);
+        bool authenticated { get; }
+    }
+    public interface IScore { string leaderboardID { get; } long value { get; } }
+    public interface IAchievement { string id { get; } double percentCompleted { get; } }
+    public interface ISocialPlatform { ILocalUser localUser { get; } }
+}
+
+namespace UnityEngine
+{
+    using UnityEngine.SocialPlatforms;
+
+    public static class Social
+    {
+        /// <summary>Tests only: when true, Authenticate succeeds and the local user becomes authenticated.</summary>
+        public static bool SignInSucceeds;
+
+        class LocalUser : ILocalUser
+        {
+            public bool authenticated { get; set; }
+            public string userName => authenticated ? "Player" : "";
+            public void Authenticate(Action<bool> callback)
+            {
+                bool ok = SignInSucceeds;
+                if (ok) authenticated = true;
+                Console.WriteLine("[Social] Authenticate -> " + (ok ? "true" : "false"));
+                callback?.Invoke(ok);
+            }
+        }
+
+        class LocalPlatform : ISocialPlatform { public ILocalUser localUser => user; }
+
+        static readonly LocalUser user = new LocalUser();
+        public static ISocialPlatform Active { get; set; } = new LocalPlatform();
+        public static ILocalUser localUser => user;
+
+        public static void ShowLeaderboardUI() => Console.WriteLine("[Social] ShowLeaderboardUI");
+
+        public static void ReportScore(long score, string board, Action<bool> callback)
+        {
+            Console.WriteLine("[Social] ReportScore " + score + " to " + board);
+            callback?.Invoke(true);
+        }
+
+        public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
+        {
+            Console.WriteLine("[Social] ReportProgress " + achievementID + " " + progress.ToString(System.Globalization.CultureInfo.InvariantCulture));
+            callback?.Invoke(true);
+        }
+
+        /// <summary>Host/tests: sign-in fails again and the local user is signed out.</summary>
+        public static void Reset() { SignInSucceeds = false; user.authenticated = false; Active = new LocalPlatform(); }
+    }
+}

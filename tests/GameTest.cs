@@ -1,0 +1,79 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of the tests: a fresh engine, an empty save folder and captured output for each test; the
+/// scenes are the start program's own.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+    protected readonly StringWriter Output = new StringWriter();
+    readonly TextWriter console = Console.Out;
+    readonly string dataPath = Path.Combine(Path.GetTempPath(), "jumper-test-" + Guid.NewGuid().ToString("N"));
+
+    protected GameTest()
+    {
+        CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+        Directory.CreateDirectory(dataPath);
+        Engine.Reset();
+        Application.SetPersistentDataPath(dataPath);
+        Scenes.Register();
+        Console.SetOut(Output);
+    }
+
+    public void Dispose()
+    {
+        Console.SetOut(console);
+        Engine.Reset();
+        Directory.Delete(dataPath, true);
+    }
+
+    protected string Printed { get { return Output.ToString(); } }
+
+    /// <summary>Loads a scene and lets it start.</summary>
+    protected void Load(string scene, int frames = 2)
+    {
+        Engine.LoadScene(scene);
+        Engine.Frames(frames);
+    }
+
+    protected static GameObject Find(string name)
+    {
+        var found = GameObject.Find(name);
+        Assert.True(found != null, name + " is not active");
+        return found;
+    }
+
+    protected static bool Shown(string name) { return GameObject.Find(name) != null; }
+
+    protected static string TextOf(string name) { return Find(name).GetComponent<Text>().text; }
+
+    protected static void Click(string name, int frames = 1)
+    {
+        Engine.Click(Find(name));
+        Engine.Frames(frames);
+    }
+
+    protected static void Key(KeyCode key, int frames = 2)
+    {
+        Input.PressKey(key);
+        Engine.Frames(frames);
+    }
+
+    protected static void Tap(float x, float y)
+    {
+        Input.SetMouse(new Vector3(x, y, 0), true);
+        Engine.Frame();
+        Input.SetMouse(new Vector3(x, y, 0), false);
+        Engine.Frame();
+    }
+
+    protected static void Seconds(float seconds) { Engine.Frames((int)(seconds / Time.fixedDeltaTime)); }
+}
