@@ -10,7 +10,8 @@ using UnityEngine.UI;
 /// </summary>
 public static class Program
 {
-    const string Usage = "commands: frames N | wait SECONDS | touch X Y | release | tap X Y | key NAME | click NAME | scroll P | pause | resume | quit | screen | # comment";
+    const string Usage = "commands: frames N | wait SECONDS | touch X Y | release | tap X Y | key NAME | click NAME"
+        + " | scroll P | pause | resume | quit | screen | seed N | # comment";
 
     static Vector3 mouse;
 
@@ -19,6 +20,8 @@ public static class Program
         CultureInfo.DefaultThreadCurrentCulture = CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Scenes.Register();
         Engine.LoadScene(args.Length > 0 ? args[0] : "Splash");
+        // The player shows the scene's first frame before any input can come.
+        Engine.Frame();
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -33,22 +36,30 @@ public static class Program
     static void Run(string[] c)
     {
         string arg = c.Length > 1 ? c[1].Trim() : "";
-        string[] xy = arg.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        var n = new List<float>();
+        foreach (var word in arg.Split(' ', StringSplitOptions.RemoveEmptyEntries))
+            if (float.TryParse(word, NumberStyles.Float, CultureInfo.InvariantCulture, out float v)) n.Add(v);
+        int needed = c[0] == "touch" || c[0] == "tap" ? 2 : c[0] == "frames" || c[0] == "wait" || c[0] == "scroll" || c[0] == "seed" ? 1 : 0;
+        if (n.Count < needed) c[0] = "usage";
         switch (c[0])
         {
-            case "frames": Engine.Frames(int.Parse(arg)); break;
-            case "wait": Engine.Frames((int)Math.Round(float.Parse(arg) / 0.02f)); break;
+            case "frames": Engine.Frames((int)n[0]); break;
+            case "wait": Engine.Frames((int)Math.Round(n[0] / Time.fixedDeltaTime)); break;
             // A touch stays held until release; frames run only when asked.
-            case "touch": Input.SetMouse(mouse = new Vector3(float.Parse(xy[0]), float.Parse(xy[1])), true); break;
+            case "touch": Input.SetMouse(mouse = new Vector3(n[0], n[1]), true); break;
             case "release": Input.SetMouse(mouse, false); break;
             case "tap":
-                Input.SetMouse(mouse = new Vector3(float.Parse(xy[0]), float.Parse(xy[1])), true);
+                Input.SetMouse(mouse = new Vector3(n[0], n[1]), true);
                 Engine.Frame();
                 Input.SetMouse(mouse, false);
                 Engine.Frame();
                 break;
             // The key is down in the first frame and up in the second; both are run.
-            case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Engine.Frames(2); break;
+            case "key":
+                if (arg.Length == 1 && char.IsDigit(arg[0])) arg = "Alpha" + arg;
+                if (!Enum.TryParse(arg, true, out KeyCode key)) Console.WriteLine("no key named " + arg);
+                else { Input.PressKey(key); Engine.Frames(2); }
+                break;
             // The handler runs at once, as a tap on it would; no frame is run.
             case "click":
                 var target = Find(arg);
@@ -58,8 +69,10 @@ public static class Program
             case "scroll":
                 var scroll = FindScroll();
                 if (scroll == null) Console.WriteLine("no active scroll list");
-                else scroll.horizontalNormalizedPosition = float.Parse(arg);
+                else scroll.horizontalNormalizedPosition = n[0];
                 break;
+            // Makes the chunks and coins that follow the same on every start.
+            case "seed": UnityEngine.Random.InitState((int)n[0]); break;
             case "pause": Engine.Broadcast("OnApplicationPause", true); break;
             case "resume": Engine.Broadcast("OnApplicationPause", false); break;
             case "quit": Engine.Broadcast("OnApplicationQuit"); break;
@@ -96,18 +109,26 @@ public static class Program
         return null;
     }
 
-    /// <summary>An active object, its text, whether its button is off, where it is when it is in the world; then its children.</summary>
+    /// <summary>
+    /// An active object: its text and colour, whether its button is off, where a world object (or
+    /// a root away from the origin) is and how it moves, its scale when not 1; then its children.
+    /// </summary>
     static void Print(Transform t, int depth)
     {
         var go = t.gameObject;
         if (!go.activeSelf) return;
         var line = new string(' ', 2 * depth) + go.name;
         var text = go.GetComponent<Text>();
-        if (text != null) line += ": \"" + text.text.Replace("\n", "\\n") + "\"" + (text.color.r == 1 && text.color.g == 1 && text.color.b == 1 ? "" : " (colour " + text.color.r + "," + text.color.g + "," + text.color.b + ")");
+        if (text != null) line += ": \"" + text.text.Replace("\n", "\\n") + "\"";
+        if (text != null && (text.color.r != 1 || text.color.g != 1 || text.color.b != 1))
+            line += " (colour " + text.color.r + "," + text.color.g + "," + text.color.b + ")";
         var button = go.GetComponent<Button>();
         if (button != null && !button.interactable) line += " [not interactable]";
-        if (go.GetComponent<Camera>() != null || go.GetComponent<Rigidbody2D>() != null || go.GetComponent<BaseEnemy>() != null || go.GetComponent<BasePlatform>() != null)
-            line += " at (" + t.position.x.ToString("0.0") + ", " + t.position.y.ToString("0.0") + ")";
+        var body = go.GetComponent<Rigidbody2D>();
+        if (body != null || go.GetComponent<Camera>() != null || go.GetComponent<BaseEnemy>() != null || go.GetComponent<BasePlatform>() != null
+            || (depth == 1 && (t.position.x != 0 || t.position.y != 0)))
+            line += " at " + (Vector2)t.position + (body != null ? " moving " + body.velocity : "");
+        if (t.localScale.x != 1 || t.localScale.y != 1) line += " scale " + t.localScale.x.ToString("0.00");
         Console.WriteLine(line);
         for (int i = 0; i < t.childCount; i++) Print(t.GetChild(i), depth + 1);
     }

@@ -20,6 +20,7 @@ namespace UnityEngine
         static readonly HashSet<Component> awoken = new HashSet<Component>(), enabledOnes = new HashSet<Component>(), started = new HashSet<Component>();
         static readonly Dictionary<(Type, string), MethodInfo[]> methods = new Dictionary<(Type, string), MethodInfo[]>();
         internal static bool building;
+        static Collider2D pressed;
         internal static string pendingScene;
 
         public static string CurrentScene { get; private set; }
@@ -62,6 +63,7 @@ namespace UnityEngine
             Time.deltaTime = Time.unscaledDeltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
             RunStarts();
+            MouseEvents();
             if (Time.timeScale > 0)
             {
                 float frameDelta = Time.deltaTime;
@@ -119,6 +121,24 @@ namespace UnityEngine
             AudioController.Reset(); Social.Reset(); Advertisements.Advertisement.Reset();
             ChartboostSDK.Chartboost.Reset(); AdColony.Reset(); Vungle.Reset();
             LocalNotifications.Scheduled.Clear(); IAPManager.TestPurchasesSucceed = false;
+        }
+
+        /// <summary>OnMouseDown on the collider under a new touch; OnMouseUpAsButton when it is released over the same one.</summary>
+        static void MouseEvents()
+        {
+            if (!Input.GetMouseButtonDown(0) && !Input.GetMouseButtonUp(0) || Camera.main == null) return;
+            Vector2 point = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+            var under = Object.FindObjectsOfType<Collider2D>().LastOrDefault(c => c.enabled && c.Min.x <= point.x && point.x <= c.Max.x && c.Min.y <= point.y && point.y <= c.Max.y);
+            if (Input.GetMouseButtonDown(0))
+            {
+                pressed = under;
+                if (under) under.gameObject.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+            }
+            else
+            {
+                if (under && under == pressed) under.gameObject.SendMessage("OnMouseUpAsButton", null, SendMessageOptions.DontRequireReceiver);
+                pressed = null;
+            }
         }
 
         static IEnumerable<Behaviour> Running()

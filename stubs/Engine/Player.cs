@@ -101,6 +101,13 @@ namespace UnityEngine
                 (point.y - center.y) / (2 * orthographicSize) + 0.5f, point.z - center.z);
         }
 
+        public Vector3 ScreenToWorldPoint(Vector3 point)
+        {
+            float aspect = Screen.width * rect.width / (Screen.height * rect.height);
+            float x = (point.x / Screen.width - rect.x) / rect.width - 0.5f, y = (point.y / Screen.height - rect.y) / rect.height - 0.5f;
+            return transform.position + new Vector3(x * 2 * orthographicSize * aspect, y * 2 * orthographicSize, point.z);
+        }
+
         public Vector3 WorldToScreenPoint(Vector3 point)
         {
             Vector3 v = WorldToViewportPoint(point);
