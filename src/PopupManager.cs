@@ -9,22 +9,27 @@ public class PopupManager : Singleton<PopupManager>
 {
 	[SerializeField] private List<BasePopup> popups;
 
-	private Stack<BasePopup> shownPopups = new Stack<BasePopup>();
+	// The top of the stack is the last entry.
+	private List<BasePopup> shownPopups = new List<BasePopup>();
 
 	public BasePopup CurrentPopup
 	{
-		get { return shownPopups.Count > 0 ? shownPopups.Peek() : null; }
+		get { return shownPopups.Count > 0 ? shownPopups[shownPopups.Count - 1] : null; }
 	}
 
 	public PopupId CurrentPopupId
 	{
-		get { return shownPopups.Count > 0 ? shownPopups.Peek().Id : PopupId.NO_POPUP; }
+		get { return shownPopups.Count > 0 ? CurrentPopup.Id : PopupId.NO_POPUP; }
 	}
 
+	/// <summary>
+	/// A popup already shown below others comes back to the top rather than being stacked twice.
+	/// </summary>
 	public BasePopup ShowPopup(PopupId popupId)
 	{
 		BasePopup popup = popups.Find(p => p.Id == popupId);
-		shownPopups.Push(popup);
+		shownPopups.Remove(popup);
+		shownPopups.Add(popup);
 		popup.Show();
 		return popup;
 	}
@@ -33,7 +38,9 @@ public class PopupManager : Singleton<PopupManager>
 	{
 		if(shownPopups.Count > 0)
 		{
-			shownPopups.Pop().Hide();
+			BasePopup popup = CurrentPopup;
+			shownPopups.RemoveAt(shownPopups.Count - 1);
+			popup.Hide();
 		}
 	}
 

@@ -19,8 +19,8 @@ public static class AdColony
 
     public static bool ShowV4VC(bool popup, string zoneId)
     {
+        Console.WriteLine("[AdColony] ShowV4VC " + zoneId + (VideoReady ? "" : " (no video)"));
         if (!VideoReady) return false;
-        Console.WriteLine("[AdColony] ShowV4VC " + zoneId);
         OnV4VCResult?.Invoke(true, "coins", Reward);
         return true;
     }
