@@ -1,0 +1,557 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Reflection;
+using LanteNo;
+using UnityEngine;
+using UnityEngine.Advertisements;
+using UnityEngine.UI;
+using Xunit;
+
+/// <summary>The rules the jobs rest on, each case through the start program's Main scene (LanteNo on its own).</summary>
+public class RuleTests : GameTest, IDisposable
+{
+    // ------------------------------------------------------------ helpers
+
+    static string Ago(double minutes) { return DateTime.Now.AddMinutes(-minutes).ToString("o", CultureInfo.InvariantCulture); }
+    static GameObject Pet { get { return UnityEngine.Object.FindObjectOfType<JumperController>().gameObject; } }
+    static Rigidbody2D Body { get { return Pet.GetComponent<Rigidbody2D>(); } }
+    static void Esc() { Key(KeyCode.Escape); }
+    static bool Interactable(string name) { return Find(name).GetComponent<Button>().interactable; }
+    int Count(string s) { return Printed.Split(new[] { s }, StringSplitOptions.None).Length - 1; }
+    void NoErrors() { Assert.DoesNotContain("[Error]", Printed); }
+
+    /// <summary>Main scene, a tap on the menu starts a run.</summary>
+    void Run() { Load("Main"); Click("Menu Screen"); }
+
+    /// <summary>The pet drops below the view; a second later the between-rounds screen shows.</summary>
+    void Fall()
+    {
+        Pet.transform.position = new Vector3(0, Camera.main.transform.position.y - 30, 0);
+        Seconds(1.3f);
+        Assert.True(Shown("Intergame Screen"));
+    }
+
+    void Between() { Run(); Engine.Frames(2); Fall(); }
+
+    /// <summary>A platform of type T in a chunk of its own, as the scene builds them.</summary>
+    static T Platform<T>(float x, float y) where T : BasePlatform
+    {
+        var p = Scenes.Obj("Test Platform", Scenes.Obj("Test Chunk"), x, y);
+        p.layer = LayerMask.NameToLayer("Platform");
+        p.AddComponent<BoxCollider2D>().size = new Vector2(2.4f, 0.4f);
+        p.AddComponent<PlatformEffector2D>();
+        if (typeof(T) == typeof(OneJumpPlatform)) p.AddComponent<Rigidbody2D>().isKinematic = true;
+        var platform = p.AddComponent<T>().Set("speedOnCollision", 13f, "itemPosition", p.transform);
+        Rigidbody2D Part(string name) { var o = Scenes.Obj(name, p); o.SetActive(false); return o.AddComponent<Rigidbody2D>(); }
+        if (platform is BrokenPlatform)
+            platform.Set("entireSprite", Scenes.Obj("Entire", p), "leftPart", Part("Left Part"), "rightPart", Part("Right Part"), "partsSpeedOnBreak", new Vector2(2, 3));
+        return platform;
+    }
+
+    /// <summary>A ghost as the scene builds it: chunk / Enemies / Ghost / Ghost Body.</summary>
+    static BaseEnemy Enemy(float x, float y)
+    {
+        var body = Scenes.Obj("Ghost Body", Scenes.Obj("Ghost", Scenes.Obj("Enemies", Scenes.Obj("Test Chunk"), x, y)));
+        body.AddComponent<BoxCollider2D>().size = new Vector2(1, 1);
+        body.AddComponent<Animator>();
+        return body.AddComponent<BaseEnemy>().Set("speedOnKill", 15f);
+    }
+
+    /// <summary>Runs frames until the condition holds (at most max frames).</summary>
+    static void Until(Func<bool> condition, int max = 60)
+    {
+        for (int i = 0; i < max && !condition(); i++) Engine.Frame();
+        Assert.True(condition());
+    }
+
+    // ------------------------------------------------------------ back key
+
+    [Theory]
+    [InlineData("loading")]
+    [InlineData("forms")]
+    [InlineData("shop")]
+    [InlineData("prize")]
+    [InlineData("prizeNew")]
+    [InlineData("options")]
+    [InlineData("language")]
+    [InlineData("gameplay")]
+    [InlineData("popup")]
+    public void BackKeyFollowsHudOrder(string c)
+    {
+        switch (c)
+        {
+            case "loading":
+                Load("Main"); Click("Inventory Button"); PopupManager.Instance.ShowLoadingPopup(); Esc();
+                Assert.True(Shown("Loading Popup") && Shown("Inventory Screen"));
+                break;
+            case "forms":
+                Load("Main"); Click("Options Button"); Click("Forms Button"); Esc();
+                Assert.False(Shown("Forms Popup"));
+                Assert.Equal(PopupId.OPTIONS_POPUP, PopupManager.Instance.CurrentPopupId);
+                break;
+            case "shop":
+                Between(); Click("Inventory Button"); Assert.True(Shown("Inventory Screen")); Esc();
+                Assert.False(Shown("Inventory Screen"));
+                Assert.True(Shown("Intergame Screen") && Shown("Play Button"));
+                break;
+            case "prize":
+            case "prizeNew":
+                PlayerPrefs.SetInt("Coins", 300); Between(); Click("Get Item Button");
+                if (c == "prizeNew") { Click("Draw Button"); Seconds(2.1f); }
+                Esc();
+                Assert.False(Shown("Prize Popup"));
+                Assert.True(Shown("Play Button"));
+                Assert.Equal(c == "prizeNew", Shown("Rate Me Popup"));
+                break;
+            case "options":
+                Load("Main"); Click("Options Button"); Esc();
+                Assert.False(Shown("Options Popup"));
+                Assert.Null(PopupManager.Instance.CurrentPopup);
+                break;
+            case "language":
+                Load("Main"); Click("Options Button"); Click("Language Button"); Esc();
+                Assert.False(Shown("Language Popup"));
+                Assert.True(Shown("Options Popup"));
+                Esc();
+                Assert.False(Shown("Options Popup"));
+                Assert.Null(PopupManager.Instance.CurrentPopup);
+                break;
+            case "gameplay":
+                Run(); Engine.Frames(2); Esc();
+                Assert.Equal(PopupId.PAUSE_POPUP, PopupManager.Instance.CurrentPopupId);
+                Assert.Equal(0f, Time.timeScale);
+                break;
+            case "popup":
+                Run(); Engine.Frames(2); Esc(); Esc();
+                Assert.Equal(PopupId.COUNTING_POPUP, PopupManager.Instance.CurrentPopupId);
+                Assert.False(Shown("Pause Popup"));
+                break;
+        }
+        NoErrors();
+    }
+
+    // ------------------------------------------------------------ ads
+
+    [Theory]
+    [InlineData(0, "C", "[Chartboost] showRewardedVideo", 1)]
+    [InlineData(0, "AV", "[AdColony] ShowV4VC", 2)]
+    [InlineData(1, "CV", "[Vungle] playAd", 3)]
+    [InlineData(2, "CA", "[UnityAds] Show", 0)]
+    [InlineData(3, "CAV", "[UnityAds] Show", 0)]
+    public void AdNetworksRotateFromSavedTurn(int saved, string ready, string shown, int next)
+    {
+        Load("Main");
+        ChartboostSDK.Chartboost.VideoReady = ready.Contains('C');
+        AdColony.VideoReady = ready.Contains('A');
+        Vungle.VideoReady = ready.Contains('V');
+        PlayerStatus.SaveCurrentAdNetwork(saved);
+        var results = new List<ShowResult>();
+        int from = Printed.Length;
+        UnityAdsIntegration.Instance.ShowAd(results.Add);
+        var lines = Printed.Substring(from).Split('\n').Where(l => l.Contains("showRewardedVideo") || l.Contains("ShowV4VC") || l.Contains("playAd") || l.Contains("[UnityAds] Show")).ToList();
+        Assert.Single(lines);
+        Assert.StartsWith(shown, lines[0]);
+        Assert.Equal(new[] { ShowResult.Finished }, results);
+        Assert.Equal(next, PlayerStatus.GetCurrentAdNetwork());
+    }
+
+    [Theory]
+    [InlineData(ShowResult.Finished, "You earned 40 coins for watching the video.", 40)]
+    [InlineData(ShowResult.Skipped, "Watch the whole video to earn coins.", 0)]
+    public void RewardedVideoPaysOnlyWhenFinishedAndOk(ShowResult result, string message, int reward)
+    {
+        PlayerPrefs.SetString("LastAdsTime", Ago(4));
+        Between();
+        int coins = PlayerStatus.GetCoins();
+        Advertisement.NextResult = result;
+        Click("Watch Video Button");
+        Assert.Equal(message, TextOf("Message Text"));
+        Assert.Equal(coins, PlayerStatus.GetCoins());
+        Click("Message Button One");
+        Assert.False(Shown("Message Popup"));
+        Assert.Equal(coins + reward, PlayerStatus.GetCoins());
+        Assert.Equal(coins + reward + "c", TextOf("Coins Label"));
+        NoErrors();
+    }
+
+    // ------------------------------------------------------------ gift and ad intervals
+
+    [Theory]
+    [InlineData(-1, 0, -1, 0, "0:05", false)]  // nothing saved yet: the first intervals start now
+    [InlineData(45, 99, 5, 99, "0:15", false)] // indices past the lists: their last intervals (60, 10)
+    [InlineData(6, 0, 4, 0, null, true)]       // both due at the first intervals (5, 3)
+    public void GiftAndAdIntervals(double giftAgo, int giftIndex, double adsAgo, int adsIndex, string label, bool adsDue)
+    {
+        if (giftAgo >= 0) PlayerPrefs.SetString("LastPrizeTime", Ago(giftAgo));
+        if (adsAgo >= 0) PlayerPrefs.SetString("LastAdsTime", Ago(adsAgo));
+        PlayerStatus.SaveLastPrizeTimeIndex(giftIndex);
+        PlayerStatus.SaveLastAdsTimeIndex(adsIndex);
+        Between();
+        Assert.Equal(adsDue, Shown("Watch Video Button"));
+        Assert.Equal(label == null, Shown("Get Prize Button"));
+        if (label != null) Assert.Equal(label, TextOf("Prize Time Label"));
+        else
+        {
+            Assert.Equal(1, PlayerPrefs.GetInt("LastAdsTimeIndex"));
+            int coins = PlayerStatus.GetCoins();
+            Click("Get Prize Button");
+            Click("Gift Ok Button");
+            Assert.Equal(coins + 50, PlayerStatus.GetCoins());
+            Assert.False(Shown("Gift Popup") || Shown("Get Prize Button"));
+            Assert.Equal(1, PlayerStatus.GetLastPrizeTimeIndex());
+            Assert.Equal("0:30", TextOf("Prize Time Label"));
+        }
+        NoErrors();
+    }
+
+    // ------------------------------------------------------------ prize draw
+
+    [Fact]
+    public void PrizeDrawChargesAndNeverDrawsPetZero()
+    {
+        // A seed whose first draw over all 15 pets would be pet 0.
+        int seed = Enumerable.Range(0, 1000).First(s => new System.Random(s).Next(0, 15) == 0);
+        PlayerPrefs.SetInt("Coins", 400);
+        Between();
+        int coins = PlayerStatus.GetCoins();
+        Click("Get Item Button");
+        UnityEngine.Random.InitState(seed);
+        Click("Draw Button");
+        Assert.Equal(coins - 200, PlayerStatus.GetCoins());
+        Seconds(2.1f);
+        Assert.Equal("New pet!", TextOf("Status Phrase"));
+        var owned = PlayerStatus.GetPurchasedItemsIds();
+        Assert.Equal(2, owned.Count);
+        Assert.NotEqual(0, owned[1]);
+        Assert.True(Interactable("Try Again Button"));
+
+        for (int i = 1; i < 15; i++) PlayerStatus.SavePurchasedItemId(i);
+        Click("Try Again Button");
+        UnityEngine.Random.InitState(seed);
+        Click("Draw Button");
+        Seconds(2.1f);
+        Assert.Equal(coins - 400, PlayerStatus.GetCoins());
+        Assert.Equal("Already yours! Try again?", TextOf("Status Phrase"));
+        Assert.False(Interactable("Try Again Button"));
+        Assert.Equal(0.5f, Find("Try Again Button").GetComponentInChildren<Text>().color.r);
+        Assert.Equal(2, Count("[Analytics] JumperCollected"));
+        Assert.Equal(0, Count("Jumper=ITEM_0,"));
+        NoErrors();
+    }
+
+    // ------------------------------------------------------------ shop
+
+    [Fact]
+    public void ShopFocusesNearestItemWithItsOwnHudAndButtons()
+    {
+        Load("Main");
+        Click("Inventory Button");
+        Assert.False(Shown("Options Button") || Shown("Title") || Shown("Coins Label") || Shown("Tap To Play"));
+        Assert.True(Shown("Back Button"));
+        Assert.Equal("Pet 1", TextOf("Character Name"));
+        Assert.True(Shown("Shop Play Button"));
+        Assert.False(Shown("Purchase Button"));
+        var scroll = Find("Scroll Area").GetComponent<ScrollRect>();
+        scroll.horizontalNormalizedPosition = 2.4f / 14;
+        Assert.Equal("Pet 3", TextOf("Character Name"));
+        scroll.horizontalNormalizedPosition = 2.6f / 14;
+        Assert.Equal("Pet 4", TextOf("Character Name"));
+        Assert.True(Shown("Purchase Button"));
+        Assert.False(Shown("Shop Play Button") || Shown("Info Button"));
+        NoErrors();
+    }
+
+    [Theory]
+    [InlineData(false, "The purchase could not be completed.")]
+    [InlineData(true, "Pet 4 is yours!")]
+    public void StoreAnswerDecidesOwnership(bool paid, string message)
+    {
+        Load("Main");
+        Click("Inventory Button");
+        Find("Scroll Area").GetComponent<ScrollRect>().horizontalNormalizedPosition = 3f / 14;
+        IAPManager.TestPurchasesSucceed = paid;
+        Click("Purchase Button");
+        Assert.Contains("[IAPManager] Purchase 3 -> " + (paid ? "paid" : "not paid"), Printed);
+        Assert.False(Shown("Loading Popup"));
+        Assert.Equal(message, TextOf("Message Text"));
+        Click("Message Button One");
+        Assert.Null(PopupManager.Instance.CurrentPopup);
+        Assert.Equal(paid, PlayerStatus.GetPurchasedItemsIds().Contains(3));
+        Assert.Equal(paid, Shown("Shop Play Button"));
+        Assert.Equal(!paid, Shown("Purchase Button"));
+        NoErrors();
+    }
+
+    // ------------------------------------------------------------ difficulty
+
+    [Fact]
+    public void DifficultyRisesOneLevelPerFrameUpToTheLast()
+    {
+        Load("Main");
+        var game = GameManager.Instance.Set("distancePerDifficulty", new[] { 60f, 200f, 300f });
+        Click("Menu Screen");
+        Engine.Frames(2);
+        Assert.Equal(0, game.Difficulty);
+        Pet.transform.position = new Vector3(0, 96, 0); // distance 400, past every threshold
+        var seen = new List<int>();
+        for (int i = 0; i < 4; i++) { Engine.Frame(); seen.Add(game.Difficulty); }
+        Assert.Equal(new[] { 1, 2, 2, 2 }, seen);
+        NoErrors();
+    }
+
+    // ------------------------------------------------------------ pet and platforms
+
+    [Fact]
+    public void BounceNeedsStillVerticalSpeedUnlessForced()
+    {
+        Run();
+        var jumper = Pet.GetComponent<JumperController>();
+        Body.velocity = new Vector2(1, -0.1f);
+        Assert.True(jumper.OnCollidedWithPlatform(13f));
+        Assert.Equal(13f, Body.velocity.y);
+        Assert.Equal(1f, Body.velocity.x);
+        Body.velocity = new Vector2(1, -0.5f);
+        Assert.False(jumper.OnCollidedWithPlatform(13f));
+        Assert.Equal(-0.5f, Body.velocity.y);
+        Assert.True(jumper.OnCollidedWithPlatform(13f, true));
+        Assert.Equal(13f, Body.velocity.y);
+    }
+
+    [Fact]
+    public void BrokenPlatformBreaksAndPetFallsThrough()
+    {
+        Run();
+        var platform = Platform<BrokenPlatform>(0, -4.9f); // just under the pet's feet, above the first row
+        Until(() => !platform.GetComponent<Collider2D>().enabled);
+        Assert.True(Body.velocity.y < 0);
+        Assert.True(Shown("Left Part") && Shown("Right Part"));
+        Assert.False(Shown("Entire"));
+        float lowest = float.MaxValue;
+        for (int i = 0; i < 20; i++) { Engine.Frame(); lowest = Mathf.Min(lowest, Pet.transform.position.y); }
+        Assert.True(lowest < -4.3f, "the pet stayed on the broken platform at " + lowest);
+        Assert.Equal(1, Count("Play PlatformBreaking"));
+    }
+
+    [Fact]
+    public void OneJumpPlatformBouncesOnceThenFalls()
+    {
+        Run();
+        var platform = Platform<OneJumpPlatform>(0, -4.9f);
+        Until(() => Body.velocity.y > 5);
+        Assert.True(Pet.transform.position.y > -4.4f);
+        Assert.False(platform.GetComponent<Collider2D>().enabled);
+        Assert.False(platform.GetComponent<Rigidbody2D>().isKinematic);
+        Engine.Frames(20);
+        Assert.True(platform.transform.position.y < -5.2f);
+        Seconds(2);
+        Assert.Equal(1, Count("Play PlatformFalling"));
+    }
+
+    [Fact]
+    public void EnemyHitFromAboveDiesAndBouncesPet()
+    {
+        Run();
+        var enemy = Enemy(0, -5.2f);
+        Until(() => Body.velocity.y > 10);
+        Assert.Equal(1, RunStatus.KilledEnemies);
+        Assert.False(enemy.GetComponent<Collider2D>().enabled);
+        Assert.Contains("Dying", enemy.GetComponent<Animator>().Triggers);
+        Engine.Frames(20);
+        Assert.Equal(0, Count("LosingReason"));
+        Assert.True(Shown("Gameplay Screen"));
+    }
+
+    [Theory]
+    [InlineData(true, "KilledByEnemy=True, Chunk=Test Chunk}")]
+    [InlineData(false, "KilledByEnemy=False, Chunk=Chunk 0-")]
+    public void LoseFiresOnceWithItsChunk(bool byEnemy, string reason)
+    {
+        UnityEngine.Random.InitState(2);
+        Run();
+        if (byEnemy)
+        {
+            Engine.Frames(1);
+            Enemy(Pet.transform.position.x, Pet.transform.position.y + 1.5f);
+            Body.velocity = new Vector2(0, 10);
+            Until(() => Count("LosingReason") > 0, 20);
+            Assert.Equal(0, RunStatus.KilledEnemies);
+            Assert.Equal(Vector2.zero, Body.velocity);
+            Seconds(2.5f);
+        }
+        else
+        {
+            Seconds(1);
+            Pet.transform.position += Vector3.down * 30;
+        }
+        Seconds(3);
+        Assert.True(Shown("Intergame Screen"));
+        var reasons = Printed.Split('\n').Where(l => l.StartsWith("[Analytics] LosingReason")).ToList();
+        if (!byEnemy) Assert.Single(reasons);
+        Assert.StartsWith("[Analytics] LosingReason {" + reason, reasons[0]);
+        Assert.Equal(1, Count("[Analytics] DistancePerRun"));
+        NoErrors();
+    }
+
+    // ------------------------------------------------------------ saved state
+
+    [Fact]
+    public void CoinsBestScoreAndPetSurviveRestart()
+    {
+        Load("Main");
+        Click("Inventory Button");
+        Find("Scroll Area").GetComponent<ScrollRect>().horizontalNormalizedPosition = 2f / 14;
+        IAPManager.TestPurchasesSucceed = true;
+        Click("Purchase Button");
+        Click("Message Button One");
+        UnityEngine.Random.InitState(2);
+        Click("Shop Play Button");
+        Seconds(4);
+        Fall();
+        string coins = TextOf("Coins Label"), best = TextOf("Best Label");
+        Assert.NotEqual("0c", coins);
+        Assert.NotEqual("0", best);
+
+        string path = Application.persistentDataPath;
+        Engine.Reset();
+        Application.SetPersistentDataPath(path);
+        Scenes.Register();
+        int from = Printed.Length;
+        Load("Main");
+        Assert.Equal(coins, TextOf("Coins Label"));
+        Click("Menu Screen");
+        Assert.NotNull(GameObject.Find("Pet 2(Clone)"));
+        Assert.Contains("JumperUsedPerRun {Jumper=ITEM_2}", Printed.Substring(from));
+        Engine.Frames(2);
+        Fall();
+        Assert.Equal(best, TextOf("Best Label"));
+    }
+
+    // ------------------------------------------------------------ issue 7's other fixes
+
+    [Fact]
+    public void AppPauseThenResumeOpensOnePausePopup()
+    {
+        Run();
+        Engine.Frames(2);
+        int from = Printed.Length;
+        Engine.Broadcast("OnApplicationPause", true);
+        Engine.Frames(2);
+        Engine.Broadcast("OnApplicationPause", false);
+        Engine.Frames(2);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.Single(Printed.Substring(from).Split('\n'), l => l.Contains("Play ButtonClicked"));
+        Click("Resume Button");
+        Seconds(3.5f);
+        Assert.Null(PopupManager.Instance.CurrentPopup);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void IntergameShowsBannersOnEnterAndHidesThemOnExit()
+    {
+        Between();
+        Assert.True(Shown("Get Prize Banner"));
+        Click("Play Button");
+        Engine.Frames(2);
+        Assert.True(Shown("Gameplay Screen"));
+        Assert.False(Shown("Intergame Screen") || Shown("Get Prize Banner"));
+    }
+
+    // ------------------------------------------------------------ LanteNo
+
+    class Entity : BaseGameEntity
+    {
+        public readonly List<object> Got = new List<object>();
+        public override bool HandleMessage(Telegram msg) { Got.Add(msg.ExtraInfo); return base.HandleMessage(msg); }
+    }
+
+    class Step : State
+    {
+        readonly string name; readonly List<string> log;
+        public Step(string name, List<string> log) { this.name = name; this.log = log; }
+        public override void Enter(BaseGameEntity e) { log.Add(name + ".Enter"); }
+        public override void Execute(BaseGameEntity e) { log.Add(name + ".Execute"); }
+        public override void ExecuteInFixedUpdate(BaseGameEntity e) { }
+        public override void Exit(BaseGameEntity e) { log.Add(name + ".Exit"); }
+        public override bool OnMessage(BaseGameEntity e, Telegram m) { log.Add(name + ".Message"); return false; }
+    }
+
+    /// <summary>The registry, the ids and the queue are static: each test starts and leaves them empty.</summary>
+    static void ResetLanteNo()
+    {
+        EntityManager.Instance().Reset();
+        BaseGameEntity.ResetNextValidID();
+        ((IList)typeof(MessageDispatcher).GetField("priorityQ", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MessageDispatcher.Instance())).Clear();
+    }
+
+    void IDisposable.Dispose() { ResetLanteNo(); Dispose(); }
+
+    static Entity[] Entities(int n)
+    {
+        ResetLanteNo();
+        return Enumerable.Range(0, n).Select(i => new GameObject("Entity " + i).AddComponent<Entity>()).ToArray();
+    }
+
+    [Fact]
+    public void EntitiesRegisterAndUnregisterByIdAndChannel()
+    {
+        var e = Entities(2);
+        var manager = EntityManager.Instance();
+        Assert.Same(e[0], manager.GetEntityFromID(e[0].ID));
+        Assert.Same(e[1], manager.GetEntityFromID(e[1].ID));
+        manager.UnregisterEntity(MessageChannel.BROADCAST_CHANNEL, e[1]);
+        Assert.Null(manager.GetEntityFromID(e[1].ID));
+        Assert.Equal(new BaseGameEntity[] { e[0] }, manager.GetListOfEntities(MessageChannel.BROADCAST_CHANNEL));
+        UnityEngine.Object.Destroy(e[0].gameObject);
+        Engine.Frame();
+        Assert.Null(manager.GetEntityFromID(e[0].ID));
+        Assert.Empty(manager.GetListOfEntities());
+    }
+
+    [Fact]
+    public void StateMachineRunsGlobalThenCurrentAndChangesWithExitThenEnter()
+    {
+        var entity = Entities(1)[0];
+        var log = new List<string>();
+        Step global = new Step("G", log), a = new Step("A", log), b = new Step("B", log);
+        entity.FSM.GlobalState = global;
+        entity.ChangeState(a);
+        Engine.Frame();
+        MessageDispatcher.Instance().DispatchMessage(entity.ID, MessageType.NO_MESSAGE);
+        entity.ChangeState(b);
+        entity.RevertToPreviousState();
+        Assert.Equal(new[] { "A.Enter", "G.Execute", "A.Execute", "A.Message", "G.Message", "A.Exit", "B.Enter", "B.Exit", "A.Enter" }, log);
+        Assert.Same(a, entity.FSM.CurrentState);
+        Assert.Same(b, entity.FSM.PreviousState);
+    }
+
+    [Fact]
+    public void DispatcherDeliversByTypeChannelAndDelay()
+    {
+        var e = Entities(3);
+        var dispatcher = MessageDispatcher.Instance();
+        dispatcher.DispatchMessage(0, e[0].ID, EntityType.DEFAULT_ENTITY_TYPE, MessageType.NO_MESSAGE, "type", false);
+        dispatcher.DispatchMessage(0, e[0].ID, EntityType.DEFAULT_ENTITY_TYPE, MessageType.NO_MESSAGE, "all", true);
+        dispatcher.DispatchMessage(MessageType.NO_MESSAGE, "channel", MessageChannel.BROADCAST_CHANNEL);
+        Assert.Equal(new object[] { "all", "channel" }, e[0].Got);
+        Assert.Equal(new object[] { "type", "all", "channel" }, e[1].Got);
+        Assert.Equal(new object[] { "type", "all", "channel" }, e[2].Got);
+        foreach (var entity in e) entity.Got.Clear();
+
+        // Four telegrams due at the same time, two of them to the same entity.
+        dispatcher.DispatchMessage(0.5, e[0].ID, EntityType.DEFAULT_ENTITY_TYPE, MessageType.NO_MESSAGE, "later", true);
+        dispatcher.DispatchMessage(0.5, -1, e[1].ID, MessageType.NO_MESSAGE, "also");
+        void Tick(float seconds) { for (int i = 0; i < (int)(seconds / Time.fixedDeltaTime); i++) { Engine.Frame(); dispatcher.DispatchDelayedMessages(); } }
+        Tick(0.4f);
+        Assert.All(e, entity => Assert.Empty(entity.Got));
+        Tick(0.2f);
+        Assert.Equal(new object[] { "later" }, e[0].Got);
+        Assert.Equal(new[] { "also", "later" }, e[1].Got.Cast<string>().OrderBy(s => s));
+        Assert.Equal(new object[] { "later" }, e[2].Got);
+        Tick(1);
+        Assert.Equal(4, e.Sum(entity => entity.Got.Count));
+    }
+}
