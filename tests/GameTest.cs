@@ -1,7 +1,10 @@
 using System;
+using System.Collections;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
+using LanteNo;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -9,7 +12,7 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Base of the tests: a fresh engine, an empty save folder and captured output for each test; the
+/// Base of the tests: a fresh engine and LanteNo, an empty save folder and captured output for each test; the
 /// scenes are the start program's own.
 /// </summary>
 public abstract class GameTest : IDisposable
@@ -23,6 +26,10 @@ public abstract class GameTest : IDisposable
         CultureInfo.CurrentCulture = CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
         Directory.CreateDirectory(dataPath);
         Engine.Reset();
+        // LanteNo's registry, ids and queue are static, as the engine's state is.
+        EntityManager.Instance().Reset();
+        BaseGameEntity.ResetNextValidID();
+        ((IList)typeof(MessageDispatcher).GetField("priorityQ", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MessageDispatcher.Instance())).Clear();
         Application.SetPersistentDataPath(dataPath);
         Scenes.Register();
         Console.SetOut(Output);

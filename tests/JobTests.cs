@@ -1,9 +1,7 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using LanteNo;
 using UnityEngine;
 using UnityEngine.UI;
@@ -489,9 +487,6 @@ public class JobTests : GameTest
     [Fact]
     public void Job15_LanteNoStateMachineAndDispatcherDeliverToEntitiesAndChannels()
     {
-        EntityManager.Instance().Reset();
-        BaseGameEntity.ResetNextValidID();
-        ((IList)typeof(MessageDispatcher).GetField("priorityQ", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MessageDispatcher.Instance())).Clear();
         var log = new List<string>();
         var a = new GameObject("A").AddComponent<Entity>();
         var b = new GameObject("B").AddComponent<Entity>();
@@ -518,7 +513,6 @@ public class JobTests : GameTest
         UnityEngine.Object.Destroy(a.gameObject);
         Engine.Frame();
         Assert.Null(EntityManager.Instance().GetEntityFromID(a.ID));
-        EntityManager.Instance().Reset();
     }
 
     // ---------------------------------------------------------------- job 16: helpers

@@ -1,9 +1,7 @@
 using System;
-using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Reflection;
 using LanteNo;
 using UnityEngine;
 using UnityEngine.Advertisements;
@@ -11,7 +9,7 @@ using UnityEngine.UI;
 using Xunit;
 
 /// <summary>The rules the jobs rest on, each case through the start program's Main scene (LanteNo on its own).</summary>
-public class RuleTests : GameTest, IDisposable
+public class RuleTests : GameTest
 {
     // ------------------------------------------------------------ helpers
 
@@ -479,19 +477,8 @@ public class RuleTests : GameTest, IDisposable
         public override bool OnMessage(BaseGameEntity e, Telegram m) { log.Add(name + ".Message"); return false; }
     }
 
-    /// <summary>The registry, the ids and the queue are static: each test starts and leaves them empty.</summary>
-    static void ResetLanteNo()
-    {
-        EntityManager.Instance().Reset();
-        BaseGameEntity.ResetNextValidID();
-        ((IList)typeof(MessageDispatcher).GetField("priorityQ", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(MessageDispatcher.Instance())).Clear();
-    }
-
-    void IDisposable.Dispose() { ResetLanteNo(); Dispose(); }
-
     static Entity[] Entities(int n)
     {
-        ResetLanteNo();
         return Enumerable.Range(0, n).Select(i => new GameObject("Entity " + i).AddComponent<Entity>()).ToArray();
     }
 
