@@ -106,7 +106,8 @@ namespace UnityEngine
             foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
             {
                 if (!body.isKinematic) body.velocity += gravity * body.gravityScale * dt;
-                var own = colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList();
+                // A kinematic body only moves, so its own colliders are not needed.
+                var own = body.isKinematic ? null : colliders.Where(c => !c.isTrigger && c.attachedRigidbody == body).ToList();
                 Move(body, own, colliders, 1, body.velocity.y * dt, nowContacts);
                 Move(body, own, colliders, 0, body.velocity.x * dt, nowContacts);
             }

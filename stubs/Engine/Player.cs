@@ -89,23 +89,33 @@ namespace UnityEngine
         public float orthographicSize = 5;
         public Rect rect = new Rect(0, 0, 1, 1);
 
-        public static Camera main { get { return allCameras.FirstOrDefault(); } }
+        static Camera mainCamera;
+
+        /// <summary>Kept once found, as Unity keeps it, until it is destroyed, disabled or deactivated.</summary>
+        public static Camera main
+        {
+            get
+            {
+                if (!mainCamera || !mainCamera.enabled || !mainCamera.gameObject.Live) mainCamera = allCameras.FirstOrDefault();
+                return mainCamera;
+            }
+        }
+
+        float Aspect { get { return Screen.width * rect.width / (Screen.height * rect.height); } }
 
         public static Camera[] allCameras { get { return Object.FindObjectsOfType<Camera>().Where(c => c.enabled).ToArray(); } }
 
         public Vector3 WorldToViewportPoint(Vector3 point)
         {
-            float aspect = Screen.width * rect.width / (Screen.height * rect.height);
             Vector3 center = transform.position;
-            return new Vector3((point.x - center.x) / (2 * orthographicSize * aspect) + 0.5f,
+            return new Vector3((point.x - center.x) / (2 * orthographicSize * Aspect) + 0.5f,
                 (point.y - center.y) / (2 * orthographicSize) + 0.5f, point.z - center.z);
         }
 
         public Vector3 ScreenToWorldPoint(Vector3 point)
         {
-            float aspect = Screen.width * rect.width / (Screen.height * rect.height);
             float x = (point.x / Screen.width - rect.x) / rect.width - 0.5f, y = (point.y / Screen.height - rect.y) / rect.height - 0.5f;
-            return transform.position + new Vector3(x * 2 * orthographicSize * aspect, y * 2 * orthographicSize, point.z);
+            return transform.position + new Vector3(x * 2 * orthographicSize * Aspect, y * 2 * orthographicSize, point.z);
         }
 
         public Vector3 WorldToScreenPoint(Vector3 point)
