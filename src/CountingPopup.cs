@@ -20,7 +20,8 @@ public class CountingPopup : BasePopup
 
 	private void Update()
 	{
-		if(timeLeft <= 0)
+		// Counts only while on top: a popup shown over it, such as pause, holds the count.
+		if(timeLeft <= 0 || PopupManager.Instance.CurrentPopup != this)
 		{
 			return;
 		}

@@ -78,6 +78,7 @@ public class GameManager : Singleton<GameManager> {
             PlayerStatus.SetHiScore((int)currentDistance);
         }
 
+        Singleton<SocialPlatformManager>.Instance.UpdateScore((int)currentDistance);
         Singleton<UnityAnalyticsIntegration>.Instance.DistancePerRun(currentDistance);
         Singleton<UnityAnalyticsIntegration>.Instance.EnemiesKilledPerRun(RunStatus.KilledEnemies);
         Singleton<UnityAnalyticsIntegration>.Instance.TotalCoinsPerRun(RunStatus.TotalCoins);

@@ -381,6 +381,7 @@ public class HudManager : Singleton<HudManager>
 	{
 		AudioController.Play("ButtonClicked");
 		PopupManager.Instance.ShowPopup(PopupId.OPTIONS_POPUP);
+		UpdateHud(ScreensManager.ScreenIndex.OPTIONS_SCREEN);
 	}
 		
 	public void OnClickInventory()

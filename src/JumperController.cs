@@ -94,7 +94,10 @@ public class JumperController : MonoBehaviour {
             DisableCollision();
             Invoke("GameOver", 1f);
             inputEnabled = false;
-            Singleton<UnityAnalyticsIntegration>.Instance.LosingReason(false, lastTouchedChunk);
+            // A death by an enemy was already reported when the enemy hit.
+            if (killedBy == null) {
+                Singleton<UnityAnalyticsIntegration>.Instance.LosingReason(false, lastTouchedChunk);
+            }
         }
     }
 

@@ -27,11 +27,17 @@ public class PopupManager : Singleton<PopupManager>
 	/// </summary>
 	public BasePopup ShowPopup(PopupId popupId)
 	{
-		BasePopup popup = popups.Find(p => p.Id == popupId);
-		shownPopups.Remove(popup);
-		shownPopups.Add(popup);
-		popup.Show();
-		return popup;
+		foreach(BasePopup popup in popups)
+		{
+			if(popup.Id == popupId)
+			{
+				shownPopups.Remove(popup);
+				shownPopups.Add(popup);
+				popup.Show();
+				return popup;
+			}
+		}
+		return null;
 	}
 
 	public void RemovePopup()

@@ -19,6 +19,14 @@ public class PrizeMachine : MonoBehaviour
 		onComplete = null;
 	}
 
+	/// <summary>
+	/// The draw animation stops when its object is deactivated, as when the popup is closed.
+	/// </summary>
+	private void OnDisable()
+	{
+		Reset();
+	}
+
 	public void PlaySortAnimation(Action onComplete)
 	{
 		this.onComplete = onComplete;

@@ -75,6 +75,13 @@ public class PrizePopup : BasePopup
 
     private void SetupFirstState()
     {
+        // Only the first child is removed, because each draw parents exactly one pet under
+        // prizePosition.
+        if (prizePosition.childCount > 0)
+        {
+            Destroy(prizePosition.GetChild(0).gameObject);
+        }
+
         continueButton.SetActive(false);
         shareButton.SetActive(false);
         tryAgainButton.SetActive(false);
@@ -83,8 +90,10 @@ public class PrizePopup : BasePopup
         prizeMachine.gameObject.SetActive(true);
 
         // This runs on every show and every retry, so the machine always starts a draw from its
-        // idle state.
+        // idle state, with back usable again after a draw that was cut short.
         prizeMachine.Reset();
+        backButton.interactable = true;
+        backButton.GetComponent<TwoStatesButtonAnimator>().enabled = true;
     }
 
     private void SetupSecondState()
@@ -156,13 +165,6 @@ public class PrizePopup : BasePopup
 
     public void OnClickTryAgain()
     {
-        // Only the first child is removed, because each draw parents exactly one pet under
-        // prizePosition.
-        if (prizePosition.childCount > 0)
-        {
-            Destroy(prizePosition.GetChild(0).gameObject);
-        }
-
         SetupFirstState();
 
         AudioController.Play("ButtonClicked");

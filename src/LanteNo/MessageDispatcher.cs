@@ -213,8 +213,11 @@ namespace LanteNo
 				// Get a pointer to the receiving Entity
 				BaseGameEntity pReceiver = EntityManager.Instance().GetEntityFromID(t.Receiver);
 
-				// Send the Telegram to the Entity
-				Discharge(ref pReceiver, t);
+				// Send the Telegram to the Entity, unless it is gone since the telegram was sent
+				if (pReceiver != null)
+				{
+					Discharge(ref pReceiver, t);
+				}
 
 				// Remove it from the queue, sorted the same way, so it is the first there too
 				priorityQ.RemoveAt(0);
