@@ -1,5 +1,6 @@
 using System;
 using System.Collections;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -83,4 +84,24 @@ public abstract class GameTest : IDisposable
     }
 
     protected static void Seconds(float seconds) { Engine.Frames((int)(seconds / Time.fixedDeltaTime)); }
+
+    /// <summary>A LanteNo entity that keeps the extra info of each telegram it gets.</summary>
+    protected class Entity : BaseGameEntity
+    {
+        public readonly List<object> Got = new List<object>();
+        public override bool HandleMessage(Telegram msg) { Got.Add(msg.ExtraInfo); return base.HandleMessage(msg); }
+    }
+
+    /// <summary>A LanteNo state that logs each call; it handles no telegram, so the global state gets them too.</summary>
+    protected class Logged : State
+    {
+        readonly string name;
+        readonly List<string> log;
+        public Logged(string name, List<string> log) { this.name = name; this.log = log; }
+        public override void Enter(BaseGameEntity e) { log.Add(name + " enter"); }
+        public override void Execute(BaseGameEntity e) { log.Add(name + " execute"); }
+        public override void ExecuteInFixedUpdate(BaseGameEntity e) { }
+        public override void Exit(BaseGameEntity e) { log.Add(name + " exit"); }
+        public override bool OnMessage(BaseGameEntity e, Telegram t) { log.Add(name + " got " + e.ID + " " + t.ExtraInfo); return false; }
+    }
 }

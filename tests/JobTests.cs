@@ -81,6 +81,7 @@ public class JobTests : GameTest
         Assert.True(PlayerStatus.GetHiScore() >= score);
         Assert.Equal(PlayerStatus.GetHiScore().ToString(), TextOf("Best Label"));
         Assert.Contains("[Analytics] DistancePerRun {Distance=" + PlayerStatus.GetHiScore(), Printed);
+        Assert.Contains("[Social] ReportScore " + PlayerStatus.GetHiScore() + " to LEADERBOARD_ID_PLACEHOLDER -> false", Printed);
         Assert.True(Shown("Play Button") && Shown("Share Button"));
     }
 
@@ -208,14 +209,17 @@ public class JobTests : GameTest
         Assert.Equal("Connection failed", TextOf("Message Title"));
         Click("Message Button One");
         Assert.Equal(PopupId.NO_POPUP, Top);
+        var results = new List<bool>();
+        SocialPlatformManager.Instance.ReportProgress("ach", 50, results.Add);
         Social.SignInSucceeds = true;
         Click("Ranking Button");
         Assert.Contains("[Social] ShowLeaderboardUI", Printed);
         Assert.Equal(PopupId.NO_POPUP, Top);
         SocialPlatformManager.Instance.UpdateScore(42);
-        SocialPlatformManager.Instance.ReportProgress("ach", 100, null);
-        Assert.Contains("[Social] ReportScore 42 to LEADERBOARD_ID_PLACEHOLDER", Printed);
+        SocialPlatformManager.Instance.ReportProgress("ach", 100, results.Add);
+        Assert.Contains("[Social] ReportScore 42 to LEADERBOARD_ID_PLACEHOLDER -> true", Printed);
         Assert.Contains("[Social] ReportProgress ach 100", Printed);
+        Assert.Equal(new[] { false, true }, results);
     }
 
     [Fact]
@@ -257,6 +261,7 @@ public class JobTests : GameTest
         }
         Click("ShowRateMePopup");
         Assert.True(Shown("Never Group") && !Shown("Yes No Group"));
+        Assert.Equal("Never Group", Find("Yes Button").transform.parent.name);
         Click("Never Button");
         Assert.Equal(PopupId.NO_POPUP, Top);
     }
@@ -268,6 +273,7 @@ public class JobTests : GameTest
         Click("Options Button");
         Assert.Equal(PopupId.OPTIONS_POPUP, Top);
         Assert.Equal("Options", TextOf("Options Title"));
+        Assert.False(Shown("Inventory Button") || Shown("Ranking Button"));
         Click("Language Button");
         Assert.Equal(PopupId.LANGUAGE_POPUP, Top);
         Key(KeyCode.Escape);
@@ -278,6 +284,7 @@ public class JobTests : GameTest
         Assert.Equal(PopupId.OPTIONS_POPUP, Top);
         Key(KeyCode.Escape);
         Assert.Equal(PopupId.NO_POPUP, Top);
+        Assert.True(Shown("Inventory Button") && Shown("Ranking Button"));
         Tap(540, 960);
         Assert.True(Shown("Gameplay Screen"));
     }
@@ -470,20 +477,6 @@ public class JobTests : GameTest
 
     // ---------------------------------------------------------------- job 15: LanteNo
 
-    class Entity : BaseGameEntity { }
-
-    class Logged : State
-    {
-        readonly string name;
-        readonly List<string> log;
-        public Logged(string name, List<string> log) { this.name = name; this.log = log; }
-        public override void Enter(BaseGameEntity e) { log.Add(name + " enter"); }
-        public override void Execute(BaseGameEntity e) { log.Add(name + " execute"); }
-        public override void ExecuteInFixedUpdate(BaseGameEntity e) { }
-        public override void Exit(BaseGameEntity e) { log.Add(name + " exit"); }
-        public override bool OnMessage(BaseGameEntity e, Telegram t) { log.Add(name + " got " + e.ID + " " + t.ExtraInfo); return true; }
-    }
-
     [Fact]
     public void Job15_LanteNoStateMachineAndDispatcherDeliverToEntitiesAndChannels()
     {
@@ -505,7 +498,8 @@ public class JobTests : GameTest
         d.DispatchMessage(1.0, a.ID, b.ID, MessageType.NO_MESSAGE, "later");
         d.DispatchMessage(0, a.ID, EntityType.DEFAULT_ENTITY_TYPE, MessageType.NO_MESSAGE, "type", false);
         d.DispatchMessage(MessageType.NO_MESSAGE, "channel", MessageChannel.BROADCAST_CHANNEL);
-        Assert.Equal(new[] { "one got " + a.ID + " now", "b got " + b.ID + " type", "one got " + a.ID + " channel", "b got " + b.ID + " channel" }, log.Where(l => l.Contains("got")));
+        Assert.Equal(new[] { "one got " + a.ID + " now", "global got " + a.ID + " now", "b got " + b.ID + " type", "one got " + a.ID + " channel",
+            "global got " + a.ID + " channel", "b got " + b.ID + " channel" }, log.Where(l => l.Contains("got")));
         log.Clear();
         Seconds(1.1f);
         d.DispatchDelayedMessages();

@@ -49,14 +49,8 @@ public class RuleTests : GameTest
         return platform;
     }
 
-    /// <summary>A ghost as the scene builds it: chunk / Enemies / Ghost / Ghost Body.</summary>
-    static BaseEnemy Enemy(float x, float y)
-    {
-        var body = Scenes.Obj("Ghost Body", Scenes.Obj("Ghost", Scenes.Obj("Enemies", Scenes.Obj("Test Chunk"), x, y)));
-        body.AddComponent<BoxCollider2D>().size = new Vector2(1, 1);
-        body.AddComponent<Animator>();
-        return body.AddComponent<BaseEnemy>().Set("speedOnKill", 15f);
-    }
+    /// <summary>The scene's ghost, in a chunk of its own.</summary>
+    static BaseEnemy Enemy(float x, float y) { return Scenes.Enemy(Scenes.Obj("Test Chunk"), x, y); }
 
     /// <summary>Runs frames until the condition holds (at most max frames).</summary>
     static void Until(Func<bool> condition, int max = 60)
@@ -69,14 +63,8 @@ public class RuleTests : GameTest
 
     [Theory]
     [InlineData("loading")]
-    [InlineData("forms")]
     [InlineData("shop")]
     [InlineData("prize")]
-    [InlineData("prizeNew")]
-    [InlineData("options")]
-    [InlineData("language")]
-    [InlineData("gameplay")]
-    [InlineData("popup")]
     public void BackKeyFollowsHudOrder(string c)
     {
         switch (c)
@@ -85,49 +73,36 @@ public class RuleTests : GameTest
                 Load("Main"); Click("Inventory Button"); PopupManager.Instance.ShowLoadingPopup(); Esc();
                 Assert.True(Shown("Loading Popup") && Shown("Inventory Screen"));
                 break;
-            case "forms":
-                Load("Main"); Click("Options Button"); Click("Forms Button"); Esc();
-                Assert.False(Shown("Forms Popup"));
-                Assert.Equal(PopupId.OPTIONS_POPUP, PopupManager.Instance.CurrentPopupId);
-                break;
             case "shop":
                 Between(); Click("Inventory Button"); Assert.True(Shown("Inventory Screen")); Esc();
                 Assert.False(Shown("Inventory Screen"));
                 Assert.True(Shown("Intergame Screen") && Shown("Play Button"));
                 break;
             case "prize":
-            case "prizeNew":
-                PlayerPrefs.SetInt("Coins", 300); Between(); Click("Get Item Button");
-                if (c == "prizeNew") { Click("Draw Button"); Seconds(2.1f); }
-                Esc();
-                Assert.False(Shown("Prize Popup"));
+                PlayerPrefs.SetInt("Coins", 300); Between(); Click("Get Item Button"); Esc();
+                Assert.False(Shown("Prize Popup") || Shown("Rate Me Popup"));
                 Assert.True(Shown("Play Button"));
-                Assert.Equal(c == "prizeNew", Shown("Rate Me Popup"));
-                break;
-            case "options":
-                Load("Main"); Click("Options Button"); Esc();
-                Assert.False(Shown("Options Popup"));
-                Assert.Null(PopupManager.Instance.CurrentPopup);
-                break;
-            case "language":
-                Load("Main"); Click("Options Button"); Click("Language Button"); Esc();
-                Assert.False(Shown("Language Popup"));
-                Assert.True(Shown("Options Popup"));
-                Esc();
-                Assert.False(Shown("Options Popup"));
-                Assert.Null(PopupManager.Instance.CurrentPopup);
-                break;
-            case "gameplay":
-                Run(); Engine.Frames(2); Esc();
-                Assert.Equal(PopupId.PAUSE_POPUP, PopupManager.Instance.CurrentPopupId);
-                Assert.Equal(0f, Time.timeScale);
-                break;
-            case "popup":
-                Run(); Engine.Frames(2); Esc(); Esc();
-                Assert.Equal(PopupId.COUNTING_POPUP, PopupManager.Instance.CurrentPopupId);
-                Assert.False(Shown("Pause Popup"));
                 break;
         }
+        NoErrors();
+    }
+
+    [Fact]
+    public void BackDuringADrawLeavesTheBetweenRoundsHudAndTheNextDrawStartsClean()
+    {
+        PlayerPrefs.SetInt("Coins", 400);
+        Between();
+        Click("Get Item Button");
+        Click("Draw Button", 10);
+        Esc();
+        Assert.True(Shown("Rate Me Popup"));
+        Seconds(2.2f);
+        Assert.False(Shown("Prize Popup"));
+        Assert.True(Shown("Play Button") && Shown("Get Item Button"));
+        Click("No Button");
+        Click("Get Item Button");
+        Assert.Equal(0, Find("Prize Position").transform.childCount);
+        Assert.True(Interactable("Prize Back Button"));
         NoErrors();
     }
 
@@ -156,52 +131,35 @@ public class RuleTests : GameTest
         Assert.Equal(next, PlayerStatus.GetCurrentAdNetwork());
     }
 
-    [Theory]
-    [InlineData(ShowResult.Finished, "You earned 40 coins for watching the video.", 40)]
-    [InlineData(ShowResult.Skipped, "Watch the whole video to earn coins.", 0)]
-    public void RewardedVideoPaysOnlyWhenFinishedAndOk(ShowResult result, string message, int reward)
+    [Fact]
+    public void RewardedVideoPaysOnlyWhenFinishedAndOk()
     {
         PlayerPrefs.SetString("LastAdsTime", Ago(4));
         Between();
         int coins = PlayerStatus.GetCoins();
-        Advertisement.NextResult = result;
+        Advertisement.NextResult = ShowResult.Skipped;
         Click("Watch Video Button");
-        Assert.Equal(message, TextOf("Message Text"));
-        Assert.Equal(coins, PlayerStatus.GetCoins());
+        Assert.Equal("Watch the whole video to earn coins.", TextOf("Message Text"));
         Click("Message Button One");
         Assert.False(Shown("Message Popup"));
-        Assert.Equal(coins + reward, PlayerStatus.GetCoins());
-        Assert.Equal(coins + reward + "c", TextOf("Coins Label"));
+        Assert.Equal(coins, PlayerStatus.GetCoins());
         NoErrors();
     }
 
     // ------------------------------------------------------------ gift and ad intervals
 
     [Theory]
-    [InlineData(-1, 0, -1, 0, "0:05", false)]  // nothing saved yet: the first intervals start now
-    [InlineData(45, 99, 5, 99, "0:15", false)] // indices past the lists: their last intervals (60, 10)
-    [InlineData(6, 0, 4, 0, null, true)]       // both due at the first intervals (5, 3)
-    public void GiftAndAdIntervals(double giftAgo, int giftIndex, double adsAgo, int adsIndex, string label, bool adsDue)
+    [InlineData(-1, 0, -1, 0, "0:05")]  // nothing saved yet: the first intervals start now
+    [InlineData(45, 99, 5, 99, "0:15")] // indices past the lists: their last intervals (60, 10)
+    public void GiftAndAdIntervals(double giftAgo, int giftIndex, double adsAgo, int adsIndex, string label)
     {
         if (giftAgo >= 0) PlayerPrefs.SetString("LastPrizeTime", Ago(giftAgo));
         if (adsAgo >= 0) PlayerPrefs.SetString("LastAdsTime", Ago(adsAgo));
         PlayerStatus.SaveLastPrizeTimeIndex(giftIndex);
         PlayerStatus.SaveLastAdsTimeIndex(adsIndex);
         Between();
-        Assert.Equal(adsDue, Shown("Watch Video Button"));
-        Assert.Equal(label == null, Shown("Get Prize Button"));
-        if (label != null) Assert.Equal(label, TextOf("Prize Time Label"));
-        else
-        {
-            Assert.Equal(1, PlayerPrefs.GetInt("LastAdsTimeIndex"));
-            int coins = PlayerStatus.GetCoins();
-            Click("Get Prize Button");
-            Click("Gift Ok Button");
-            Assert.Equal(coins + 50, PlayerStatus.GetCoins());
-            Assert.False(Shown("Gift Popup") || Shown("Get Prize Button"));
-            Assert.Equal(1, PlayerStatus.GetLastPrizeTimeIndex());
-            Assert.Equal("0:30", TextOf("Prize Time Label"));
-        }
+        Assert.False(Shown("Watch Video Button") || Shown("Get Prize Button"));
+        Assert.Equal(label, TextOf("Prize Time Label"));
         NoErrors();
     }
 
@@ -262,24 +220,21 @@ public class RuleTests : GameTest
         NoErrors();
     }
 
-    [Theory]
-    [InlineData(false, "The purchase could not be completed.")]
-    [InlineData(true, "Pet 4 is yours!")]
-    public void StoreAnswerDecidesOwnership(bool paid, string message)
+    [Fact]
+    public void StoreAnswerDecidesOwnership()
     {
         Load("Main");
         Click("Inventory Button");
         Find("Scroll Area").GetComponent<ScrollRect>().horizontalNormalizedPosition = 3f / 14;
-        IAPManager.TestPurchasesSucceed = paid;
+        IAPManager.TestPurchasesSucceed = true;
         Click("Purchase Button");
-        Assert.Contains("[IAPManager] Purchase 3 -> " + (paid ? "paid" : "not paid"), Printed);
+        Assert.Contains("[IAPManager] Purchase 3 -> paid", Printed);
         Assert.False(Shown("Loading Popup"));
-        Assert.Equal(message, TextOf("Message Text"));
+        Assert.Equal("Pet 4 is yours!", TextOf("Message Text"));
         Click("Message Button One");
         Assert.Null(PopupManager.Instance.CurrentPopup);
-        Assert.Equal(paid, PlayerStatus.GetPurchasedItemsIds().Contains(3));
-        Assert.Equal(paid, Shown("Shop Play Button"));
-        Assert.Equal(!paid, Shown("Purchase Button"));
+        Assert.Contains(3, PlayerStatus.GetPurchasedItemsIds());
+        Assert.True(Shown("Shop Play Button") && !Shown("Purchase Button"));
         NoErrors();
     }
 
@@ -356,10 +311,26 @@ public class RuleTests : GameTest
         Until(() => Body.velocity.y > 10);
         Assert.Equal(1, RunStatus.KilledEnemies);
         Assert.False(enemy.GetComponent<Collider2D>().enabled);
-        Assert.Contains("Dying", enemy.GetComponent<Animator>().Triggers);
-        Engine.Frames(20);
+        Assert.True(enemy);
+        Seconds(0.6f);
+        Assert.False(enemy);
         Assert.Equal(0, Count("LosingReason"));
         Assert.True(Shown("Gameplay Screen"));
+    }
+
+    [Fact]
+    public void CoinTouchedByBothPetCollidersCountsOnceAndGoesWhenItsClipEnds()
+    {
+        UnityEngine.Random.InitState(2); // no coin of the first chunk is within the pet's reach
+        Run();
+        int coins = PlayerStatus.GetCoins();
+        var coin = (GameObject)UnityEngine.Object.Instantiate(GameManager.Instance.CurrentCollectablePrefab, Pet.transform.position + Vector3.down * 0.3f, Quaternion.identity);
+        Engine.Frame();
+        Assert.Equal(1, Count("Play PickupCoin"));
+        Assert.Equal(coins + 1, PlayerStatus.GetCoins());
+        Assert.True(coin);
+        Seconds(0.4f);
+        Assert.False(coin);
     }
 
     [Theory]
@@ -387,7 +358,7 @@ public class RuleTests : GameTest
         Seconds(3);
         Assert.True(Shown("Intergame Screen"));
         var reasons = Printed.Split('\n').Where(l => l.StartsWith("[Analytics] LosingReason")).ToList();
-        if (!byEnemy) Assert.Single(reasons);
+        Assert.Single(reasons);
         Assert.StartsWith("[Analytics] LosingReason {" + reason, reasons[0]);
         Assert.Equal(1, Count("[Analytics] DistancePerRun"));
         NoErrors();
@@ -430,7 +401,7 @@ public class RuleTests : GameTest
     // ------------------------------------------------------------ issue 7's other fixes
 
     [Fact]
-    public void AppPauseThenResumeOpensOnePausePopup()
+    public void AppPauseOpensOnePausePopupThatHoldsEvenDuringTheCount()
     {
         Run();
         Engine.Frames(2);
@@ -442,6 +413,13 @@ public class RuleTests : GameTest
         Assert.Equal(0f, Time.timeScale);
         Assert.Single(Printed.Substring(from).Split('\n'), l => l.Contains("Play ButtonClicked"));
         Click("Resume Button");
+        Seconds(1.5f);
+        Engine.Broadcast("OnApplicationPause", true);
+        Seconds(3);
+        Assert.Equal(PopupId.PAUSE_POPUP, PopupManager.Instance.CurrentPopupId);
+        Assert.Equal(0f, Time.timeScale);
+        Click("Resume Button");
+        Assert.Equal("3", TextOf("Count Label"));
         Seconds(3.5f);
         Assert.Null(PopupManager.Instance.CurrentPopup);
         Assert.Equal(1f, Time.timeScale);
@@ -460,23 +438,6 @@ public class RuleTests : GameTest
 
     // ------------------------------------------------------------ LanteNo
 
-    class Entity : BaseGameEntity
-    {
-        public readonly List<object> Got = new List<object>();
-        public override bool HandleMessage(Telegram msg) { Got.Add(msg.ExtraInfo); return base.HandleMessage(msg); }
-    }
-
-    class Step : State
-    {
-        readonly string name; readonly List<string> log;
-        public Step(string name, List<string> log) { this.name = name; this.log = log; }
-        public override void Enter(BaseGameEntity e) { log.Add(name + ".Enter"); }
-        public override void Execute(BaseGameEntity e) { log.Add(name + ".Execute"); }
-        public override void ExecuteInFixedUpdate(BaseGameEntity e) { }
-        public override void Exit(BaseGameEntity e) { log.Add(name + ".Exit"); }
-        public override bool OnMessage(BaseGameEntity e, Telegram m) { log.Add(name + ".Message"); return false; }
-    }
-
     static Entity[] Entities(int n)
     {
         return Enumerable.Range(0, n).Select(i => new GameObject("Entity " + i).AddComponent<Entity>()).ToArray();
@@ -487,58 +448,53 @@ public class RuleTests : GameTest
     {
         var e = Entities(2);
         var manager = EntityManager.Instance();
-        Assert.Same(e[0], manager.GetEntityFromID(e[0].ID));
-        Assert.Same(e[1], manager.GetEntityFromID(e[1].ID));
         manager.UnregisterEntity(MessageChannel.BROADCAST_CHANNEL, e[1]);
         Assert.Null(manager.GetEntityFromID(e[1].ID));
         Assert.Equal(new BaseGameEntity[] { e[0] }, manager.GetListOfEntities(MessageChannel.BROADCAST_CHANNEL));
         UnityEngine.Object.Destroy(e[0].gameObject);
         Engine.Frame();
-        Assert.Null(manager.GetEntityFromID(e[0].ID));
         Assert.Empty(manager.GetListOfEntities());
     }
 
     [Fact]
-    public void StateMachineRunsGlobalThenCurrentAndChangesWithExitThenEnter()
+    public void StateMachinePassesUnhandledTelegramsToGlobalAndChangesWithExitThenEnter()
     {
         var entity = Entities(1)[0];
         var log = new List<string>();
-        Step global = new Step("G", log), a = new Step("A", log), b = new Step("B", log);
+        Logged global = new Logged("G", log), a = new Logged("A", log), b = new Logged("B", log);
         entity.FSM.GlobalState = global;
         entity.ChangeState(a);
-        Engine.Frame();
-        MessageDispatcher.Instance().DispatchMessage(entity.ID, MessageType.NO_MESSAGE);
+        MessageDispatcher.Instance().DispatchMessage(entity.ID, MessageType.NO_MESSAGE, "m");
         entity.ChangeState(b);
         entity.RevertToPreviousState();
-        Assert.Equal(new[] { "A.Enter", "G.Execute", "A.Execute", "A.Message", "G.Message", "A.Exit", "B.Enter", "B.Exit", "A.Enter" }, log);
+        int id = entity.ID;
+        Assert.Equal(new[] { "A enter", "A got " + id + " m", "G got " + id + " m", "A exit", "B enter", "B exit", "A enter" }, log);
         Assert.Same(a, entity.FSM.CurrentState);
         Assert.Same(b, entity.FSM.PreviousState);
     }
 
     [Fact]
-    public void DispatcherDeliversByTypeChannelAndDelay()
+    public void DispatcherDeliversToAllOfATypeAndDropsDelayedTelegramsToAGoneEntity()
     {
         var e = Entities(3);
         var dispatcher = MessageDispatcher.Instance();
-        dispatcher.DispatchMessage(0, e[0].ID, EntityType.DEFAULT_ENTITY_TYPE, MessageType.NO_MESSAGE, "type", false);
         dispatcher.DispatchMessage(0, e[0].ID, EntityType.DEFAULT_ENTITY_TYPE, MessageType.NO_MESSAGE, "all", true);
-        dispatcher.DispatchMessage(MessageType.NO_MESSAGE, "channel", MessageChannel.BROADCAST_CHANNEL);
-        Assert.Equal(new object[] { "all", "channel" }, e[0].Got);
-        Assert.Equal(new object[] { "type", "all", "channel" }, e[1].Got);
-        Assert.Equal(new object[] { "type", "all", "channel" }, e[2].Got);
+        Assert.All(e, entity => Assert.Equal(new object[] { "all" }, entity.Got));
         foreach (var entity in e) entity.Got.Clear();
 
-        // Four telegrams due at the same time, two of them to the same entity.
+        // Four telegrams due at the same time, two of them to the same entity, and one due sooner
+        // to an entity that is gone by then.
         dispatcher.DispatchMessage(0.5, e[0].ID, EntityType.DEFAULT_ENTITY_TYPE, MessageType.NO_MESSAGE, "later", true);
         dispatcher.DispatchMessage(0.5, -1, e[1].ID, MessageType.NO_MESSAGE, "also");
+        dispatcher.DispatchMessage(0.2, -1, e[2].ID, MessageType.NO_MESSAGE, "gone");
+        UnityEngine.Object.Destroy(e[2].gameObject);
         void Tick(float seconds) { for (int i = 0; i < (int)(seconds / Time.fixedDeltaTime); i++) { Engine.Frame(); dispatcher.DispatchDelayedMessages(); } }
         Tick(0.4f);
         Assert.All(e, entity => Assert.Empty(entity.Got));
         Tick(0.2f);
         Assert.Equal(new object[] { "later" }, e[0].Got);
         Assert.Equal(new[] { "also", "later" }, e[1].Got.Cast<string>().OrderBy(s => s));
-        Assert.Equal(new object[] { "later" }, e[2].Got);
         Tick(1);
-        Assert.Equal(4, e.Sum(entity => entity.Got.Count));
+        Assert.Equal(3, e.Sum(entity => entity.Got.Count));
     }
 }

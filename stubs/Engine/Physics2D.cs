@@ -147,6 +147,8 @@ namespace UnityEngine
         {
             foreach (var (a, b) in now.ToList())
             {
+                // A collider turned off by an earlier message of this step gets no Enter or Stay.
+                if (!a.enabled || !b.enabled) continue;
                 string message = prefix + (before.Contains((a, b)) ? "Stay2D" : "Enter2D");
                 Send(a, b, message, argument);
             }

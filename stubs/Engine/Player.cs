@@ -1,6 +1,7 @@
 // Stand-in for the Unity player's services to scripts: Time, Input, Screen, Camera, Debug,
 // Application, Resources, PlayerPrefs, layers, cursor, materials and the Animator (triggers are
-// recorded; there are no clips). Input and Screen are fed by the host.
+// recorded; a clip is only a length and the event it raises at its end). Input and Screen are fed
+// by the host.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -279,11 +280,36 @@ namespace UnityEngine
         public static bool visible { get; set; } = true;
     }
 
-    /// <summary>No clips: triggers set are recorded in Triggers (newest last) for the host to read.</summary>
+    /// <summary>
+    /// Triggers set are recorded in Triggers (newest last) for the host to read. A trigger given a
+    /// clip plays it: when the clip ends, its event goes to this object by SendMessage.
+    /// </summary>
     public class Animator : Behaviour
     {
         public readonly List<string> Triggers = new List<string>();
+        [SerializeField] List<(string trigger, float length, string function, string parameter)> clips = new List<(string, float, string, string)>();
+        readonly List<(float end, string function, string parameter)> playing = new List<(float, string, string)>();
 
-        public void SetTrigger(string name) { Triggers.Add(name); }
+        /// <summary>Host: the clip that a trigger plays, its length and the event it raises at its end.</summary>
+        public Animator Clip(string trigger, float length, string function, string parameter = null)
+        {
+            clips.Add((trigger, length, function, parameter));
+            return this;
+        }
+
+        public void SetTrigger(string name)
+        {
+            Triggers.Add(name);
+            foreach (var clip in clips.Where(c => c.trigger == name)) playing.Add((Time.time + clip.length, clip.function, clip.parameter));
+        }
+
+        void Update()
+        {
+            foreach (var ended in playing.Where(p => p.end <= Time.time).ToList())
+            {
+                playing.Remove(ended);
+                gameObject.SendMessage(ended.function, ended.parameter);
+            }
+        }
     }
 }

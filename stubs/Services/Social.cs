@@ -1,5 +1,6 @@
 // Stand-in for Unity's social API (UnityEngine.Social, UnityEngine.SocialPlatforms): there is no
-// game service, so sign-in fails unless a test sets Social.SignInSucceeds; reports are printed.
+// game service, so sign-in fails unless a test sets Social.SignInSucceeds; reports are printed and
+// succeed only when signed in.
 using System;
 
 namespace UnityEngine.SocialPlatforms
@@ -47,14 +48,14 @@ namespace UnityEngine
 
         public static void ReportScore(long score, string board, Action<bool> callback)
         {
-            Console.WriteLine("[Social] ReportScore " + score + " to " + board);
-            callback?.Invoke(true);
+            Console.WriteLine("[Social] ReportScore " + score + " to " + board + " -> " + (user.authenticated ? "true" : "false"));
+            callback?.Invoke(user.authenticated);
         }
 
         public static void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            Console.WriteLine("[Social] ReportProgress " + achievementID + " " + progress.ToString(System.Globalization.CultureInfo.InvariantCulture));
-            callback?.Invoke(true);
+            Console.WriteLine("[Social] ReportProgress " + achievementID + " " + progress.ToString(System.Globalization.CultureInfo.InvariantCulture) + " -> " + (user.authenticated ? "true" : "false"));
+            callback?.Invoke(user.authenticated);
         }
 
         /// <summary>Host/tests: sign-in fails again and the local user is signed out.</summary>
