@@ -59,7 +59,6 @@ namespace UnityEngine
         {
             Input.NextFrame();
             Time.unscaledDeltaTime = Time.fixedDeltaTime;
-            Time.unscaledTime += Time.unscaledDeltaTime;
             Time.deltaTime = Time.unscaledDeltaTime * Time.timeScale;
             Time.time += Time.deltaTime;
             RunStarts();
@@ -75,7 +74,6 @@ namespace UnityEngine
             RunStarts();
             SendToAll("Update");
             RunInvokes();
-            SendToAll("LateUpdate");
             foreach (var obj in toDestroy.ToList()) DestroyNow(obj);
             toDestroy.Clear();
             if (pendingScene != null)
@@ -114,7 +112,7 @@ namespace UnityEngine
             objects.Clear(); invokes.Clear(); toDestroy.Clear(); scenes.Clear();
             awoken.Clear(); enabledOnes.Clear(); started.Clear();
             pendingScene = null; CurrentScene = null;
-            Time.time = Time.unscaledTime = 0; Time.timeScale = 1;
+            Time.time = 0; Time.timeScale = 1;
             Input.Clear();
             Physics2D.Clear();
             PlayerPrefs.Reload();

@@ -16,7 +16,8 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float angularVelocity;
-        [SerializeField] public float gravityScale = 1, mass = 1;
+        [SerializeField] public float gravityScale = 1;
+        [SerializeField] float mass = 1;
         [SerializeField] public bool isKinematic;
         [SerializeField] public RigidbodyConstraints2D constraints;
 
@@ -60,7 +61,6 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Collider2D otherCollider { get; internal set; }
         public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
         public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
         public Transform transform { get { return gameObject.transform; } }
@@ -111,7 +111,7 @@ namespace UnityEngine
                 Move(body, own, colliders, 1, body.velocity.y * dt, nowContacts);
                 Move(body, own, colliders, 0, body.velocity.x * dt, nowContacts);
             }
-            Report(contacts, nowContacts, "OnCollision", (own, other) => new Collision2D { collider = other, otherCollider = own });
+            Report(contacts, nowContacts, "OnCollision", (own, other) => new Collision2D { collider = other });
             contacts = nowContacts;
 
             var nowTriggers = new HashSet<(Collider2D, Collider2D)>();

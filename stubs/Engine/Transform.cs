@@ -1,11 +1,10 @@
 // Stand-in for Unity's Transform and RectTransform: a hierarchy where a world position is the
 // parent's world position plus the local position (parents' rotation and scale are ignored).
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentRef;
         internal readonly List<Transform> children = new List<Transform>();
@@ -21,7 +20,6 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get { return localPositionValue; } set { localPositionValue = value; } }
-        public Quaternion localRotation { get { return localRotationValue; } set { localRotationValue = value; } }
         public Quaternion rotation { get { return localRotationValue; } set { localRotationValue = value; } }
         public Vector3 localScale { get { return localScaleValue; } set { localScaleValue = value; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
@@ -40,12 +38,6 @@ namespace UnityEngine
 
         public Transform GetChild(int index) { return children[index]; }
 
-        public Transform Find(string childName) { return children.Find(c => c.name == childName); }
-
-        public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
-
-        public void SetParent(Transform newParent) { SetParent(newParent, true); }
-
         public void SetParent(Transform newParent, bool worldPositionStays)
         {
             Vector3 world = position;
@@ -59,21 +51,19 @@ namespace UnityEngine
         }
 
         public void Translate(float x, float y, float z) { position += new Vector3(x, y, z); }
-
-        public void Translate(Vector3 translation) { position += translation; }
     }
 
     public class RectTransform : Transform
     {
         Vector2 offsetMinValue, offsetMaxValue;
-        public Vector2 sizeDelta, anchorMin, anchorMax, pivot = new Vector2(0.5f, 0.5f);
+        public Vector2 sizeDelta, anchorMin, anchorMax;
 
         internal override void CopyFrom(Transform other)
         {
             base.CopyFrom(other);
             if (other is RectTransform r)
             {
-                sizeDelta = r.sizeDelta; anchorMin = r.anchorMin; anchorMax = r.anchorMax; pivot = r.pivot;
+                sizeDelta = r.sizeDelta; anchorMin = r.anchorMin; anchorMax = r.anchorMax;
                 offsetMinValue = r.offsetMinValue; offsetMaxValue = r.offsetMaxValue;
             }
         }

@@ -26,7 +26,6 @@ namespace UnityEngine.Advertisements
         }
 
         public static bool IsReady() => initialized;
-        public static bool IsReady(string placementId) => initialized;
 
         public static void Show(string placementId, ShowOptions options)
         {

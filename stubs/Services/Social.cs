@@ -12,7 +12,6 @@ namespace UnityEngine.SocialPlatforms
     }
     public interface IScore { string leaderboardID { get; } long value { get; } }
     public interface IAchievement { string id { get; } double percentCompleted { get; } }
-    public interface ISocialPlatform { ILocalUser localUser { get; } }
 }
 
 namespace UnityEngine
@@ -37,10 +36,7 @@ namespace UnityEngine
             }
         }
 
-        class LocalPlatform : ISocialPlatform { public ILocalUser localUser => user; }
-
         static readonly LocalUser user = new LocalUser();
-        public static ISocialPlatform Active { get; set; } = new LocalPlatform();
         public static ILocalUser localUser => user;
 
         public static void ShowLeaderboardUI() => Console.WriteLine("[Social] ShowLeaderboardUI");
@@ -58,6 +54,6 @@ namespace UnityEngine
         }
 
         /// <summary>Host/tests: sign-in fails again and the local user is signed out.</summary>
-        public static void Reset() { SignInSucceeds = false; user.authenticated = false; Active = new LocalPlatform(); }
+        public static void Reset() { SignInSucceeds = false; user.authenticated = false; }
     }
 }

@@ -9,7 +9,6 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public Color color = Color.white;
-        public int fontSize = 14;
     }
 
     public class Image : MonoBehaviour
