@@ -82,7 +82,7 @@ namespace UnityEngine
         public Transform transform { get { return transformRef; } }
         public GameObject gameObject { get { return this; } }
         public bool activeSelf { get { return activeSelfValue; } }
-        public bool activeInHierarchy { get { return activeSelfValue && (transformRef.parentRef == null || transformRef.parentRef.gameObject.activeInHierarchy); } }
+        internal bool activeInHierarchy { get { return activeSelfValue && (transformRef.parentRef == null || transformRef.parentRef.gameObject.activeInHierarchy); } }
 
         /// <summary>Active, in the running scene (not a prefab) and not destroyed: gets messages.</summary>
         internal bool Live { get { return !destroyed && activeInHierarchy && !transformRef.root.gameObject.isPrefab; } }

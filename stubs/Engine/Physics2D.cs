@@ -33,7 +33,7 @@ namespace UnityEngine
         public Vector2 offset;
 
         /// <summary>The Rigidbody2D on this object or the nearest parent.</summary>
-        public Rigidbody2D attachedRigidbody
+        internal Rigidbody2D attachedRigidbody
         {
             get
             {
@@ -61,7 +61,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider { get; internal set; }
-        public Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
+        Rigidbody2D rigidbody { get { return collider.attachedRigidbody; } }
         public GameObject gameObject { get { return rigidbody != null ? rigidbody.gameObject : collider.gameObject; } }
         public Transform transform { get { return gameObject.transform; } }
     }

@@ -39,7 +39,7 @@ namespace UnityEngine
         public static bool anyKeyDown { get { return down.Count > 0 || mouseDown; } }
         public static bool GetMouseButton(int button) { return button == 0 && held; }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
+        internal static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
         public static bool GetKeyDown(KeyCode key) { return down.Contains(key); }
         public static bool GetKeyUp(KeyCode key) { return up.Contains(key); }
 
@@ -111,7 +111,7 @@ namespace UnityEngine
                 (point.y - center.y) / (2 * orthographicSize) + 0.5f, point.z - center.z);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 point)
+        internal Vector3 ScreenToWorldPoint(Vector3 point)
         {
             float x = (point.x / Screen.width - rect.x) / rect.width - 0.5f, y = (point.y / Screen.height - rect.y) / rect.height - 0.5f;
             return transform.position + new Vector3(x * 2 * orthographicSize * Aspect, y * 2 * orthographicSize, point.z);

@@ -20,7 +20,7 @@ namespace UnityEngine
         }
 
         public Vector3 localPosition { get { return localPositionValue; } set { localPositionValue = value; } }
-        public Quaternion rotation { get { return localRotationValue; } set { localRotationValue = value; } }
+        internal Quaternion rotation { get { return localRotationValue; } set { localRotationValue = value; } }
         public Vector3 localScale { get { return localScaleValue; } set { localScaleValue = value; } }
         public Vector3 forward { get { return rotation * Vector3.forward; } }
 

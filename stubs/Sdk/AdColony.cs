@@ -10,7 +10,7 @@ public static class AdColony
     public static V4VCResultDelegate OnV4VCResult;
     // Host/tests: whether a rewarded video is available (none by default).
     public static bool VideoReady;
-    public const int Reward = 10;
+    const int Reward = 10;
 
     public static void Configure(string appVersion, string appId, params string[] zoneIds) =>
         Console.WriteLine("[AdColony] Configure " + appVersion + " " + appId + " zones: " + string.Join(", ", zoneIds));

@@ -16,7 +16,7 @@ namespace ChartboostSDK
     {
         // Host/tests: whether a rewarded video is cached (none by default).
         public static bool VideoReady;
-        public const int Reward = 10;
+        const int Reward = 10;
         public static event Action<CBLocation, int> didCompleteRewardedVideo;
 
         public static void cacheRewardedVideo(CBLocation location) => Console.WriteLine("[Chartboost] cacheRewardedVideo " + location);

@@ -1,18 +1,14 @@
-// Stand-in for the Google Play Games plugin: sign-in still
-// fails unless a test sets Social.SignInSucceeds.
+// Stand-in for the Google Play Games plugin: activating it is printed; sign-in goes through the
+// Social stand-in and fails unless a test sets Social.SignInSucceeds.
 using System;
 
 namespace GooglePlayGames
 {
     public class PlayGamesPlatform
     {
-        public static PlayGamesPlatform Instance { get; private set; }
-
-        public static PlayGamesPlatform Activate()
+        public static void Activate()
         {
-            Instance ??= new PlayGamesPlatform();
             Console.WriteLine("[PlayGames] Activate");
-            return Instance;
         }
     }
 }

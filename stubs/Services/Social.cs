@@ -5,14 +5,13 @@ using System;
 
 namespace UnityEngine.SocialPlatforms
 {
-    public interface IUserProfile { string userName { get; } }
-    public interface ILocalUser : IUserProfile
+    public interface ILocalUser
     {
         void Authenticate(Action<bool> callback);
         bool authenticated { get; }
     }
-    public interface IScore { string leaderboardID { get; } long value { get; } }
-    public interface IAchievement { string id { get; } double percentCompleted { get; } }
+    public interface IScore { }
+    public interface IAchievement { }
 }
 
 namespace UnityEngine
@@ -27,7 +26,6 @@ namespace UnityEngine
         class LocalUser : ILocalUser
         {
             public bool authenticated { get; set; }
-            public string userName => authenticated ? "Player" : "";
             public void Authenticate(Action<bool> callback)
             {
                 bool ok = SignInSucceeds;
