@@ -34,20 +34,8 @@ public class RuleTests : GameTest
 
     void Between() { Run(); Engine.Frames(2); Fall(); }
 
-    /// <summary>A platform of type T in a chunk of its own, as the scene builds them.</summary>
-    static T Platform<T>(float x, float y) where T : BasePlatform
-    {
-        var p = Scenes.Obj("Test Platform", Scenes.Obj("Test Chunk"), x, y);
-        p.layer = LayerMask.NameToLayer("Platform");
-        p.AddComponent<BoxCollider2D>().size = new Vector2(2.4f, 0.4f);
-        p.AddComponent<PlatformEffector2D>();
-        if (typeof(T) == typeof(OneJumpPlatform)) p.AddComponent<Rigidbody2D>().isKinematic = true;
-        var platform = p.AddComponent<T>().Set("speedOnCollision", 13f, "itemPosition", p.transform);
-        Rigidbody2D Part(string name) { var o = Scenes.Obj(name, p); o.SetActive(false); return o.AddComponent<Rigidbody2D>(); }
-        if (platform is BrokenPlatform)
-            platform.Set("entireSprite", Scenes.Obj("Entire", p), "leftPart", Part("Left Part"), "rightPart", Part("Right Part"), "partsSpeedOnBreak", new Vector2(2, 3));
-        return platform;
-    }
+    /// <summary>The scene's platform of that kind ('B' broken, 'O' one jump), in a chunk of its own.</summary>
+    static BasePlatform Platform(char kind, float x, float y) { return Scenes.Platform(Scenes.Obj("Test Chunk"), kind, x, y); }
 
     /// <summary>The scene's ghost, in a chunk of its own.</summary>
     static BaseEnemy Enemy(float x, float y) { return Scenes.Enemy(Scenes.Obj("Test Chunk"), x, y); }
@@ -277,7 +265,7 @@ public class RuleTests : GameTest
     public void BrokenPlatformBreaksAndPetFallsThrough()
     {
         Run();
-        var platform = Platform<BrokenPlatform>(0, -4.9f); // just under the pet's feet, above the first row
+        var platform = Platform('B', 0, -4.9f); // just under the pet's feet, above the first row
         Until(() => !platform.GetComponent<Collider2D>().enabled);
         Assert.True(Body.velocity.y < 0);
         Assert.True(Shown("Left Part") && Shown("Right Part"));
@@ -292,7 +280,7 @@ public class RuleTests : GameTest
     public void OneJumpPlatformBouncesOnceThenFalls()
     {
         Run();
-        var platform = Platform<OneJumpPlatform>(0, -4.9f);
+        var platform = Platform('O', 0, -4.9f);
         Until(() => Body.velocity.y > 5);
         Assert.True(Pet.transform.position.y > -4.4f);
         Assert.False(platform.GetComponent<Collider2D>().enabled);
