@@ -72,9 +72,10 @@ public class GameManager : Singleton<GameManager> {
     }
 
     public void GameOver () {
+        // The best before this run, which GameplayScreen.OnExit compares against.
+        PlayerStatus.SetLastHiScore();
         // Compares the truncated distance, so 12.9 counts as 12.
         if ((int)currentDistance > PlayerStatus.GetHiScore()) {
-            PlayerStatus.SetLastHiScore();
             PlayerStatus.SetHiScore((int)currentDistance);
         }
 

@@ -35,7 +35,8 @@ public class GameplayScreen : BaseScreen
     {
         int previousHiScore = 0;
 
-        previousHiScore = PlayerStatus.GetHiScore();
+        // GameOver has already saved this run's best, so the best before it is read.
+        previousHiScore = PlayerStatus.GetLastHiScore();
 
         // Only a strictly greater distance counts, so matching the record does not set
         // BrokeHiScore.

@@ -120,7 +120,7 @@ public class IntergameScreen : BaseScreen
 			// Rounds up to the next minute, so 39:30 shows as 0:40. A remainder of 59:xx would
 			// give 60, which the next check carries into the hours.
 			int minutes = time.Minutes+1;
-			int hours = time.Hours;
+			int hours = (int)time.TotalHours;
 			if(minutes == 60)
 			{
 				minutes = 0;
@@ -211,11 +211,9 @@ public class IntergameScreen : BaseScreen
 		DateTime lastAdsTime = DateTime.Parse(PlayerStatus.GetLastAdsTime());
 		if(UnityAdsIntegration.Instance.TimesToShowAds != null)
 		{
-			// Both the interval has to pass and a video has to be ready. Advancing the index here
-			// means each call that returns true consumes one interval step.
+			// Both the interval has to pass and a video has to be ready.
 			if(DateTime.Now.Subtract(lastAdsTime).TotalMinutes >= UnityAdsIntegration.Instance.TimesToShowAds[PlayerStatus.GetLastAdsTimeIndex()] && UnityAdsIntegration.Instance.IsThereVideoAvailable())
 			{
-				PlayerStatus.SaveLastAdsTimeIndex(PlayerStatus.GetLastAdsTimeIndex()+1);
 				return true;
 			}
 		}
@@ -248,8 +246,10 @@ public class IntergameScreen : BaseScreen
 	public void OnClickGetCoinsButton()
 	{
 		AudioController.Play("ButtonClicked");
-		// The ad timer restarts when the button is pressed, whatever the ad result.
+		// The ad timer restarts with the next interval when the button is pressed, whatever the ad
+		// result.
 		PlayerStatus.SaveLastAdsTime();
+		PlayerStatus.SaveLastAdsTimeIndex(PlayerStatus.GetLastAdsTimeIndex()+1);
 
 		UnityAdsIntegration.Instance.ShowAd(OnAdsResult);
 	}

@@ -103,7 +103,7 @@ public class InventoryScreen : BaseScreen
 			scrollArea.horizontalNormalizedPosition = (itemWidth / 2) / totalScrollWidth; // set the correct initial item selection status
 		}
 		
-		totalNumberOfItemsLabel.text = 15.ToString();
+		totalNumberOfItemsLabel.text = items.Count.ToString();
 	}
 	#endregion
 	

@@ -29,7 +29,6 @@ public class PixelPerfectCamera : MonoBehaviour {
     //PRIVATE METHODS
     //--------------
     void Awake() {
-        enableOverrides = true;
         //get the smallest width and height
         screenDimensionToUse = Screen.height < Screen.width ? Screen.height : Screen.width;
         camera = GetComponent<Camera>();

@@ -44,6 +44,11 @@ public static class PlayerStatus
 		PlayerPrefs.SetInt("LastHiScore", GetHiScore());
 	}
 
+	public static int GetLastHiScore()
+	{
+		return PlayerPrefs.GetInt("LastHiScore", 0);
+	}
+
 	public static ItemId GetCurrentItem()
 	{
 		return (ItemId)PlayerPrefs.GetInt("CurrentItem", 0);

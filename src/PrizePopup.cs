@@ -159,8 +159,6 @@ public class PrizePopup : BasePopup
         AndroidShare.ShareImage(StringTable.GetText("SHARE_CAR_TITLE"), message, defaultScoreImagePath);
 
         Singleton<UnityAnalyticsIntegration>.Instance.SharedGainedJumper(gainedPrizeId);
-
-        AudioController.Play("ButtonClicked");
     }
 
     public void OnClickTryAgain()
@@ -216,7 +214,7 @@ public class PrizePopup : BasePopup
         gainedItemGO.GetComponent<RectTransform>().anchorMin = Vector2.zero;
         gainedItemGO.GetComponent<RectTransform>().anchorMax = Vector2.one;
         gainedItemGO.GetComponent<RectTransform>().offsetMin = Vector2.zero;
-        gainedItemGO.GetComponent<RectTransform>().offsetMax = Vector2.one;
+        gainedItemGO.GetComponent<RectTransform>().offsetMax = Vector2.zero;
 
         // Drawing a pet already owned only marks it as not new. Nothing is refunded here.
         if (purchasedItemsIds.Contains(unlockedItemsIds[drawId]))

@@ -33,9 +33,10 @@ public class UnityAdsIntegration : Singleton<UnityAdsIntegration>
     string adColonyZoneId;
     /// <summary>
     /// Stored by ShowAd so the Chartboost, AdColony and Vungle completion handlers, which carry no
-    /// callback of their own, report to the same caller.
+    /// callback of their own, report to the same caller. Until ShowAd runs (the developer buttons
+    /// below), results go nowhere.
     /// </summary>
-    private Action<ShowResult> resultCallback;
+    private Action<ShowResult> resultCallback = result => { };
 
     // Use this for initialization
     void Start ()
@@ -51,7 +52,11 @@ public class UnityAdsIntegration : Singleton<UnityAdsIntegration>
     {
         if (Advertisement.isSupported)
         {
+            #if UNITY_IOS
+            Advertisement.Initialize(unityAdsAppIdIos, true);
+            #else
             Advertisement.Initialize(unityAdsAppIdAndroid, true);
+            #endif
         }
     }
 
@@ -68,11 +73,17 @@ public class UnityAdsIntegration : Singleton<UnityAdsIntegration>
     {
         AdColony.OnV4VCResult = OnV4VCResult;
 
+        #if UNITY_IOS
+        adColonyZoneId = adColonyZoneIdIos;
+        string adColonyAppId = adColonyAppIdIos;
+        #else
         adColonyZoneId = adColonyZoneIdAndroid;
+        string adColonyAppId = adColonyAppIdAndroid;
+        #endif
 
         AdColony.Configure(
         "1.0",  // App version
-        adColonyAppIdAndroid, 
+        adColonyAppId, 
         new string[] { adColonyZoneId        }  // Zone ids
         ); 
     }

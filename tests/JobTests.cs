@@ -330,6 +330,9 @@ public class JobTests : GameTest
         Assert.Contains("[Chartboost] showRewardedVideo Game Over (no video)", Printed);
         Assert.Contains("[UnityAds] Show rewardedVideo -> Finished", Printed);
         Assert.Contains("[Vungle] playAd incentivized (no ad)", Printed);
+        // With videos ready, the networks' results have no caller to report to.
+        AdColony.VideoReady = ChartboostSDK.Chartboost.VideoReady = Vungle.VideoReady = true;
+        foreach (var network in new[] { "AdColony", "Chartboost", "Vungle" }) Click(network);
     }
 
     // ---------------------------------------------------------------- job 14: scene components

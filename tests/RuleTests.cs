@@ -367,6 +367,7 @@ public class RuleTests : GameTest
         Click("Shop Play Button");
         Seconds(4);
         Fall();
+        Assert.True(RunStatus.BrokeHiScore);
         string coins = TextOf("Coins Label"), best = TextOf("Best Label");
         Assert.NotEqual("0c", coins);
         Assert.NotEqual("0", best);
@@ -378,12 +379,15 @@ public class RuleTests : GameTest
         int from = Printed.Length;
         Load("Main");
         Assert.Equal(coins, TextOf("Coins Label"));
+        UnityEngine.Random.InitState(2);
         Click("Menu Screen");
         Assert.NotNull(GameObject.Find("Pet 2(Clone)"));
         Assert.Contains("JumperUsedPerRun {Jumper=ITEM_2}", Printed.Substring(from));
-        Engine.Frames(2);
+        Seconds(1);
+        Assert.NotEqual("0", TextOf("Score Label"));
         Fall();
         Assert.Equal(best, TextOf("Best Label"));
+        Assert.False(RunStatus.BrokeHiScore);
     }
 
     // ------------------------------------------------------------ issue 7's other fixes
@@ -445,13 +449,14 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void StateMachinePassesUnhandledTelegramsToGlobalAndChangesWithExitThenEnter()
+    public void StateMachinePassesUnhandledTelegramsToGlobalChangesWithExitThenEnterAndKeepsItsStateWhenGivenNone()
     {
         var entity = Entities(1)[0];
         var log = new List<string>();
         Logged global = new Logged("G", log), a = new Logged("A", log), b = new Logged("B", log);
         entity.FSM.GlobalState = global;
         entity.ChangeState(a);
+        entity.ChangeState(null);
         MessageDispatcher.Instance().DispatchMessage(entity.ID, MessageType.NO_MESSAGE, "m");
         entity.ChangeState(b);
         entity.RevertToPreviousState();
@@ -462,7 +467,7 @@ public class RuleTests : GameTest
     }
 
     [Fact]
-    public void DispatcherDeliversToAllOfATypeAndDropsDelayedTelegramsToAGoneEntity()
+    public void DispatcherDeliversToATypeAndAChannelAndDropsDelayedTelegramsToAGoneEntity()
     {
         var e = Entities(3);
         var dispatcher = MessageDispatcher.Instance();
@@ -484,5 +489,15 @@ public class RuleTests : GameTest
         Assert.Equal(new[] { "also", "later" }, e[1].Got.Cast<string>().OrderBy(s => s));
         Tick(1);
         Assert.Equal(3, e.Sum(entity => entity.Got.Count));
+
+        // An entity only on another channel gets what is sent to that channel, now and later.
+        var channel = (MessageChannel)1;
+        EntityManager.Instance().UnregisterEntity(MessageChannel.BROADCAST_CHANNEL, e[1]);
+        EntityManager.Instance().RegisterEntity(channel, e[1]);
+        e[1].Got.Clear();
+        dispatcher.DispatchMessage(MessageType.NO_MESSAGE, "channel", channel);
+        dispatcher.DispatchMessage(0.5, -1, MessageType.NO_MESSAGE, "channel later", true, channel);
+        Tick(0.6f);
+        Assert.Equal(new object[] { "channel", "channel later" }, e[1].Got);
     }
 }

@@ -58,6 +58,17 @@ namespace LanteNo
             return null;
         }
 
+        //returns the entity with the ID given as a parameter, from the given channel
+        public BaseGameEntity GetEntityFromID(MessageChannel channel, int id)
+        {
+            if(mEntityMap.ContainsKey(channel) && mEntityMap[channel].ContainsKey(id))
+            {
+                return mEntityMap[channel][id];
+            }
+
+            return null;
+        }
+
         /// <summary>
         /// Removes entity from the map of every channel based on its id
         /// </summary>

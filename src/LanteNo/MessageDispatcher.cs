@@ -73,8 +73,8 @@ namespace LanteNo
 
 		public void DispatchMessage(double delay, int sender, int receiver, MessageType msg, object extraInfo, MessageChannel channel)
 		{
-			//get a pointer to the receiver
-        	BaseGameEntity pReceiver = EntityManager.Instance().GetEntityFromID(receiver);
+			//get a pointer to the receiver, on the channel
+        	BaseGameEntity pReceiver = EntityManager.Instance().GetEntityFromID(channel, receiver);
 
 			//make sure the receiver is valid
 			if (pReceiver == null)
@@ -157,8 +157,8 @@ namespace LanteNo
 				}
 				else
 				{
-					// The channel only selects receivers; each telegram is still sent without it.
-					DispatchMessage(delay, sender, entity.ID, msg, extraInfo);	
+					// Each telegram carries the channel, so its receiver is found there.
+					DispatchMessage(delay, sender, entity.ID, msg, extraInfo, channel);	
 				}
 			}
 		}
@@ -210,8 +210,8 @@ namespace LanteNo
 			{
 				Telegram t = telegrams[0];
 
-				// Get a pointer to the receiving Entity
-				BaseGameEntity pReceiver = EntityManager.Instance().GetEntityFromID(t.Receiver);
+				// Get a pointer to the receiving Entity, on the telegram's channel
+				BaseGameEntity pReceiver = EntityManager.Instance().GetEntityFromID(t.Channel, t.Receiver);
 
 				// Send the Telegram to the Entity, unless it is gone since the telegram was sent
 				if (pReceiver != null)
@@ -252,6 +252,7 @@ namespace LanteNo
 		public MessageType Message { get { return message; } set { message = value; } }
 		public double DispatchTime { get { return dispatchTime; } set { dispatchTime = value; } }
 		public object ExtraInfo { get { return extraInfo; } set { extraInfo = value; } }
+		public MessageChannel Channel { get { return channel; } }
 		
 		public Telegram(double pDispatchTime, int pSender, int pReceiver, MessageType pMessage, object pExtraInfo)
 		: this (pDispatchTime, pSender, pReceiver, pMessage, pExtraInfo, MessageChannel.BROADCAST_CHANNEL)

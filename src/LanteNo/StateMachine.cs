@@ -105,10 +105,11 @@ namespace LanteNo
   	//this method changes the current state to the new state. 
   	public void ChangeState(State newState)
   	{         
-    	// Only logs; the transition still proceeds.
+    	// Logs and leaves the current state as it is.
     	if (newState == null)
     	{
     		Debug.LogError("Trying to assign a null state to current");
+    		return;
     	}
 
     //keep a record of the previous state
