@@ -43,7 +43,7 @@ public class BasePlatform : MonoBehaviour {
     public virtual void InstantiateItem (GameObject item) {
        // The item is parented to the platform's parent, so it is not destroyed together with the
        // platform.
-       var obj = (GameObject) Instantiate(item, itemPosition.position, Quaternion.identity);
+       var obj = Instantiate(item, itemPosition.position, Quaternion.identity);
         obj.transform.parent = transform.parent;
     }
 

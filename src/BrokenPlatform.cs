@@ -38,7 +38,7 @@ public class BrokenPlatform : BasePlatform {
     {
         // Springs are not placed on this platform type.
         if (item.GetComponent<BaseSpring>()) return;
-        var obj = (GameObject)Instantiate(item, itemPosition.position, Quaternion.identity);
+        var obj = Instantiate(item, itemPosition.position, Quaternion.identity);
         obj.transform.parent = transform.parent;
     }
 }

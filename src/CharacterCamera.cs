@@ -37,7 +37,7 @@ public class CharacterCamera : MonoBehaviour
     {
         if (target != null)
         {
-            Vector2 viewPortTargetPos = (Vector2)Camera.main.WorldToScreenPoint(target.position);
+            Vector2 viewPortTargetPos = Camera.main.WorldToScreenPoint(target.position);
             
             Vector3 targetCameraPos = transform.position;
             

@@ -66,7 +66,7 @@ public class InventoryScreen : BaseScreen
 			
 			foreach (GameObject itemPrefab in ItemsHUDPrefabsList.Instance.ItemsHUDPrefabs) 
 			{
-				GameObject itemObject = (GameObject)Instantiate(itemPrefab);
+				GameObject itemObject = Instantiate(itemPrefab);
 				
 				items.Add(itemObject.GetComponent<InventoryItem>());		
 				

@@ -64,7 +64,7 @@ public class PixelPerfectCamera : MonoBehaviour {
         // scale 2 and a full-height viewport give 1080 / 56 * 0.5 ≈ 9.64. Every camera gets the
         // size worked out from this camera's viewport.
         foreach( Camera cam in Camera.allCameras )
-            cam.orthographicSize = screenDimensionToUse / ( (float)ppuScale * (float)ppu ) * 0.5f * camera.rect.height;
+            cam.orthographicSize = screenDimensionToUse / ( (float)ppuScale * ppu ) * 0.5f * camera.rect.height;
     }
 
     /*just to get the list of override resolutions*/

@@ -48,7 +48,7 @@ public class PlatformManager : MonoBehaviour {
     private void AddChunksAhead() {
         while (nextChunkY < target.position.y + chunksAhead * chunkHeight) {
             var list = chunksPerDifficulty[Mathf.Min(GameManager.Instance.Difficulty, chunksPerDifficulty.Count - 1)].chunks;
-            var chunk = (GameObject)Instantiate(list[Random.Range(0, list.Count)], new Vector3(0, nextChunkY, 0), Quaternion.identity);
+            var chunk = Instantiate(list[Random.Range(0, list.Count)], new Vector3(0, nextChunkY, 0), Quaternion.identity);
             chunks.Add(chunk);
             nextChunkY += chunkHeight;
 

@@ -165,7 +165,7 @@ namespace LanteNo
 
 		public void DispatchMessage(int receiver, MessageType message)
 		{
-			DispatchMessage((double)(SEND_MSG_IMMEDIATELY),
+			DispatchMessage(SEND_MSG_IMMEDIATELY,
 							SENDER_ID_IRRELEVANT,
                             receiver,
                             message,
@@ -174,7 +174,7 @@ namespace LanteNo
 
 		public void DispatchMessage(int receiver, MessageType message, object extraInfo)
 		{
-			DispatchMessage((double)(SEND_MSG_IMMEDIATELY),
+			DispatchMessage(SEND_MSG_IMMEDIATELY,
 							SENDER_ID_IRRELEVANT,
                             receiver,
                             message,
@@ -184,7 +184,7 @@ namespace LanteNo
 		public void DispatchMessage(MessageType message, object extraInfo, MessageChannel channel)
 		{
 			// Sent to every entity on the channel.
-			DispatchMessage((double)(SEND_MSG_IMMEDIATELY),
+			DispatchMessage(SEND_MSG_IMMEDIATELY,
 							SENDER_ID_IRRELEVANT,
                             message,
                             extraInfo,
