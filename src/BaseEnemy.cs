@@ -8,7 +8,7 @@ public class BaseEnemy : MonoBehaviour {
 
 		// A hit on the body from below kills the character. A hit from above, or with the
 		// Character collider, stomps the enemy.
-		if (LayerName.IsLayerEquals(collision.collider.gameObject.layer, "CharacterBody")) {
+		if (LayerName.IsLayerEquals(collision.collider.gameObject.layer, LayerName.CHARACTER_BODY_LAYER)) {
 			if (collision.gameObject.transform.position.y < transform.position.y)
 			{
 				var characterController = collision.collider.gameObject.transform.parent.GetComponent<JumperController>();
@@ -16,7 +16,7 @@ public class BaseEnemy : MonoBehaviour {
 			} else {
 				WillDie(collision);
 			}
-		} else if (LayerName.IsLayerEquals(collision.collider.gameObject.layer, "Character")) {
+		} else if (LayerName.IsLayerEquals(collision.collider.gameObject.layer, LayerName.CHARACTER_LAYER)) {
             WillDie(collision);
         }
     }

@@ -16,7 +16,7 @@ public class BasePlatform : MonoBehaviour {
     /// </summary>
     private void OnCollisionEnter2D(Collision2D collision)
     {
-        if (LayerName.IsLayerEquals(collision.gameObject.layer, "Character"))
+        if (LayerName.IsLayerEquals(collision.gameObject.layer, LayerName.CHARACTER_LAYER))
         {
             OnCollideWithPlayer(collision.gameObject.GetComponent<JumperController>());
             
@@ -24,7 +24,7 @@ public class BasePlatform : MonoBehaviour {
     }
 
     private void OnCollisionStay2D(Collision2D collision) {
-        if (LayerName.IsLayerEquals(collision.gameObject.layer, "Character")) {
+        if (LayerName.IsLayerEquals(collision.gameObject.layer, LayerName.CHARACTER_LAYER)) {
             OnCollideWithPlayer(collision.gameObject.GetComponent<JumperController>());
 
         }

@@ -14,10 +14,10 @@ public class CollectableItem : MonoBehaviour {
 	/// sits on its parent.
 	/// </summary>
 	private void OnTriggerEnter2D (Collider2D collider) {
-		if (LayerName.IsLayerEquals(collider.gameObject.layer, "Character")) {
+		if (LayerName.IsLayerEquals(collider.gameObject.layer, LayerName.CHARACTER_LAYER)) {
 			collider.gameObject.GetComponent<JumperController>().OnCollectItem(this);
 			OnCollected();
-		} else if (LayerName.IsLayerEquals(collider.gameObject.layer, "CharacterBody")) {
+		} else if (LayerName.IsLayerEquals(collider.gameObject.layer, LayerName.CHARACTER_BODY_LAYER)) {
 			collider.transform.parent.gameObject.GetComponent<JumperController>().OnCollectItem(this);
 			OnCollected();
 		}
