@@ -33,10 +33,8 @@ public class GameplayScreen : BaseScreen
 
     public override void OnExit()
     {
-        int previousHiScore = 0;
-
         // GameOver has already saved this run's best, so the best before it is read.
-        previousHiScore = PlayerStatus.GetLastHiScore();
+        int previousHiScore = PlayerStatus.GetLastHiScore();
 
         // Only a strictly greater distance counts, so matching the record does not set
         // BrokeHiScore.

@@ -223,9 +223,8 @@ public class IntergameScreen : BaseScreen
 
 	private bool IsNewItemAffordable()
 	{
-		float distanceCoins = PlayerStatus.GetCoins();
 		// 200 coins is the threshold that shows the get-item banner.
-		return distanceCoins>=200;
+		return PlayerStatus.GetCoins()>=200;
 	}
 
 	//Banner Buttons Callbacks
