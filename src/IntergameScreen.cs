@@ -25,10 +25,10 @@ public class IntergameScreen : BaseScreen
 	{
 		// Exposes the inspector list statically so other classes can read the gift intervals
 		// without a reference to this screen.
-		HoursToGiveCoinStatic = minutesToGiveCoin;
+		MinutesToGiveCoinStatic = minutesToGiveCoin;
 	}
 
-	public static List<int> HoursToGiveCoinStatic { get; private set; }
+	public static List<int> MinutesToGiveCoinStatic { get; private set; }
 
 	public override void Enter(GameObject callbackTarget, string callback)
 	{

@@ -156,11 +156,11 @@ public static class PlayerStatus
 	}
 
 	/// <summary>
-	/// Stays within IntergameScreen.HoursToGiveCoinStatic, so its last interval repeats.
+	/// Stays within IntergameScreen.MinutesToGiveCoinStatic, so its last interval repeats.
 	/// </summary>
 	public static int GetLastPrizeTimeIndex()
 	{
-		return ClampIndex(PlayerPrefs.GetInt("LastPrizeTimeIndex", 0), IntergameScreen.HoursToGiveCoinStatic);
+		return ClampIndex(PlayerPrefs.GetInt("LastPrizeTimeIndex", 0), IntergameScreen.MinutesToGiveCoinStatic);
 	}
 
 	public static void SaveLastPrizeTimeIndex(int index)

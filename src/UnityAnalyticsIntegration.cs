@@ -58,10 +58,10 @@ public class UnityAnalyticsIntegration : Singleton<UnityAnalyticsIntegration>
     }
 
     /// <summary>
-    /// End of the run saving the crossers killed.
+    /// End of the run saving the enemies killed.
     /// </summary>
-    /// <param name="crossers">Crossers.</param>
-    public void EnemiesKilledPerRun(int crossers)
+    /// <param name="enemies">Enemies.</param>
+    public void EnemiesKilledPerRun(int enemies)
     {
         if (Application.isEditor && !useAnalyticsOnEditor)
         {
@@ -69,8 +69,7 @@ public class UnityAnalyticsIntegration : Singleton<UnityAnalyticsIntegration>
         }
 
         Dictionary<string, object> eventData = new Dictionary<string, object>();
-        // The key is Enemies although the parameter counts crossers.
-        eventData.Add("Enemies", crossers);
+        eventData.Add("Enemies", enemies);
         Analytics.CustomEvent("EnemiesKilledPerRun", eventData);
     }
 
