@@ -8,7 +8,7 @@ using UnityEngine.Advertisements;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>The rules the jobs rest on, each case through the start program's Main scene (LanteNo on its own).</summary>
+/// <summary>The rules the features rest on, each case through the start program's Main scene (LanteNo on its own).</summary>
 public class RuleTests : GameTest
 {
     // ------------------------------------------------------------ helpers
@@ -390,7 +390,7 @@ public class RuleTests : GameTest
         Assert.False(RunStatus.BrokeHiScore);
     }
 
-    // ------------------------------------------------------------ issue 7's other fixes
+    // ------------------------------------------------------------ app pause and screen changes
 
     [Fact]
     public void AppPauseOpensOnePausePopupThatHoldsEvenDuringTheCount()

@@ -7,8 +7,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/// <summary>One test a job of JOBS.md, each through the start program's scenes as a player drives them.</summary>
-public class JobTests : GameTest
+/// <summary>One test a feature of the game, each through the start program's scenes as a player drives them.</summary>
+public class FeatureTests : GameTest
 {
     static PopupId Top { get { return PopupManager.Instance.CurrentPopupId; } }
     static Transform Pet { get { return UnityEngine.Object.FindObjectsOfType<JumperController>().Single().transform; } }
@@ -39,7 +39,7 @@ public class JobTests : GameTest
     static string LongAgo { get { return DateTime.Now.AddHours(-2).ToString("o"); } }
 
     [Fact]
-    public void Job01_SplashKeyLoadsTheMenuWithItsHudAndMusic()
+    public void SplashKeyLoadsTheMenuWithItsHudAndMusic()
     {
         Prefs("Coins", 120);
         Prefs("SFXEnabled", 0);
@@ -57,7 +57,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job02_RunClimbsScoresCollectsAndEndsOnTheBetweenRoundsScreen()
+    public void RunClimbsScoresCollectsAndEndsOnTheBetweenRoundsScreen()
     {
         Prefs("HiScore", 20);
         Play(2);
@@ -86,7 +86,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job03_BackKeyAndAppPausePauseTheRunAndATapResumesAfterTheCount()
+    public void BackKeyAndAppPausePauseTheRunAndATapResumesAfterTheCount()
     {
         Play();
         Seconds(1);
@@ -109,7 +109,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job04_BetweenRoundsBannersGiveVideoCoinsAGiftAndThePrizePopup()
+    public void BetweenRoundsBannersGiveVideoCoinsAGiftAndThePrizePopup()
     {
         Prefs("Coins", 200);
         Prefs("LastAdsTime", LongAgo);
@@ -134,7 +134,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job05_PrizeDrawChargesGivesANewPetSharesAndPlaysIt()
+    public void PrizeDrawChargesGivesANewPetSharesAndPlaysIt()
     {
         Prefs("Coins", 200);
         Play();
@@ -157,7 +157,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job06_ShopFocusesTheCentrePetFailsToBuyGoesBackAndPlaysAnOwnedPet()
+    public void ShopFocusesTheCentrePetFailsToBuyGoesBackAndPlaysAnOwnedPet()
     {
         Prefs("PurchasedItems", "0,5");
         Load("Main");
@@ -184,7 +184,7 @@ public class JobTests : GameTest
     static void Scroll(float p) { Find("Scroll Area").GetComponent<ScrollRect>().horizontalNormalizedPosition = p; }
 
     [Fact]
-    public void Job07_ShareScoreWritesTheImageAndSharesThisRunsDistance()
+    public void ShareScoreWritesTheImageAndSharesThisRunsDistance()
     {
         Prefs("HiScore", 99);
         Play();
@@ -200,7 +200,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job08_RankingFailsToSignInWithAMessageThenOpensTheBoardSignedIn()
+    public void RankingFailsToSignInWithAMessageThenOpensTheBoardSignedIn()
     {
         Load("Main");
         Click("Ranking Button");
@@ -223,7 +223,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job09_BackKeyClosesFormsLeavesTheShopThenFallsToScreenAndPopupHandlers()
+    public void BackKeyClosesFormsLeavesTheShopThenFallsToScreenAndPopupHandlers()
     {
         Load("Main");
         Click("Options Button");
@@ -242,7 +242,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job10_RateMeStarsYesOpensTheStoreNoClosesNeverAfterThreeShows()
+    public void RateMeStarsYesOpensTheStoreNoClosesNeverAfterThreeShows()
     {
         Load("PopupTests");
         Click("ShowRateMePopup");
@@ -267,7 +267,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job11_OptionsAndLanguagePopupsOpenAndCloseThroughTheHudAndBackKey()
+    public void OptionsAndLanguagePopupsOpenAndCloseThroughTheHudAndBackKey()
     {
         Load("Main");
         Click("Options Button");
@@ -290,7 +290,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job12_LeavingTheAppSchedulesPrizeRemindersAndComingBackCancelsThem()
+    public void LeavingTheAppSchedulesPrizeRemindersAndComingBackCancelsThem()
     {
         Play();
         Lose();
@@ -307,7 +307,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job13_PopupTestsSceneOpensEachPopupAndAdNetworkAndZeroOrEscapeCloses()
+    public void PopupTestsSceneOpensEachPopupAndAdNetworkAndZeroOrEscapeCloses()
     {
         Load("PopupTests");
         var popups = new[] { ("ShowMessagePopupOneButton", PopupId.MESSAGE_POPUP), ("ShowMessagePopupTwoButtons", PopupId.MESSAGE_POPUP),
@@ -335,10 +335,10 @@ public class JobTests : GameTest
         foreach (var network in new[] { "AdColony", "Chartboost", "Vungle" }) Click(network);
     }
 
-    // ---------------------------------------------------------------- job 14: scene components
+    // ---------------------------------------------------------------- scene components
 
     [Fact]
-    public void Job14_BecomeVisibleInTimeAndChangeSceneOnInputWaitForTheirDelay()
+    public void BecomeVisibleInTimeAndChangeSceneOnInputWaitForTheirDelay()
     {
         Load("Splash");
         Assert.False(Shown("Press Any Key"));
@@ -349,7 +349,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_ChangeSceneInTimeLoadsMainAndDontDestroyOnLoadKeepsTheListener()
+    public void ChangeSceneInTimeLoadsMainAndDontDestroyOnLoadKeepsTheListener()
     {
         Load("Splash");
         Seconds(9.9f);
@@ -360,7 +360,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_EnableRandomChildShowsOneBackgroundAndLockMouseConfinesTheCursor()
+    public void EnableRandomChildShowsOneBackgroundAndLockMouseConfinesTheCursor()
     {
         Cursor.lockState = CursorLockMode.None;
         Load("Splash");
@@ -369,7 +369,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_PixelPerfectCameraSizesTheViewFromTheScreen()
+    public void PixelPerfectCameraSizesTheViewFromTheScreen()
     {
         try
         {
@@ -386,7 +386,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_ParallaxBackgroundMovesWithTheCamera()
+    public void ParallaxBackgroundMovesWithTheCamera()
     {
         Play();
         Seconds(4);
@@ -397,7 +397,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_TwoStatesButtonAnimatorShowsUpDownAndBlinks()
+    public void TwoStatesButtonAnimatorShowsUpDownAndBlinks()
     {
         var button = new GameObject("Button");
         var up = Scenes.Obj("Up", button);
@@ -417,7 +417,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_TutorialManagerShowsOneImageATapThenHides()
+    public void TutorialManagerShowsOneImageATapThenHides()
     {
         Play();
         Assert.True(Shown("Tutorial 0") && !Shown("Tutorial 1"));
@@ -434,7 +434,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_AnimationEventStarAndCollisionTriggerRelaysForwardBySendMessage()
+    public void AnimationEventStarAndCollisionTriggerRelaysForwardBySendMessage()
     {
         var probe = new GameObject("Probe").AddComponent<Probe>();
         var relay = new GameObject("Relay");
@@ -463,7 +463,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job14_InventoryItemMaterialFollowsItsState()
+    public void InventoryItemMaterialFollowsItsState()
     {
         var materials = new[] { new Material("NotAvailable"), new Material("NotPurchased"), new Material("Purchased") };
         var go = new GameObject("Item");
@@ -478,10 +478,10 @@ public class JobTests : GameTest
         Assert.Same(materials[2], image.material);
     }
 
-    // ---------------------------------------------------------------- job 15: LanteNo
+    // ---------------------------------------------------------------- LanteNo
 
     [Fact]
-    public void Job15_LanteNoStateMachineAndDispatcherDeliverToEntitiesAndChannels()
+    public void LanteNoStateMachineAndDispatcherDeliverToEntitiesAndChannels()
     {
         var log = new List<string>();
         var a = new GameObject("A").AddComponent<Entity>();
@@ -512,12 +512,12 @@ public class JobTests : GameTest
         Assert.Null(EntityManager.Instance().GetEntityFromID(a.ID));
     }
 
-    // ---------------------------------------------------------------- job 16: helpers
+    // ---------------------------------------------------------------- helpers
 
     int Lines { get { return Printed.Split('\n').Count(l => l.StartsWith("[DrawLine]")); } }
 
     [Fact]
-    public void Job16_DebugXDrawsCubeRectAndPointEdges()
+    public void DebugXDrawsCubeRectAndPointEdges()
     {
         DebugX.DrawCube(Vector3.zero, Color.red, new Vector3(2, 4, 6));
         Assert.Equal(12, Lines);
@@ -530,7 +530,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_CalCoolDrawsAnEquilateralTriangle()
+    public void CalCoolDrawsAnEquilateralTriangle()
     {
         new GameObject("CalCool").AddComponent<CalCool>().Set("length", 2f);
         Engine.Frame();
@@ -541,7 +541,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_ClockwiseComparerSortsPointsClockwiseAroundTheOrigin()
+    public void ClockwiseComparerSortsPointsClockwiseAroundTheOrigin()
     {
         var points = new List<Vector2> { new Vector2(1, 0), new Vector2(2, 1), new Vector2(0, 1), new Vector2(1, 2) };
         points.Sort(new ClockwiseComparer(new Vector2(1, 1)));
@@ -549,7 +549,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_ShuffleReordersAndKeepsTheElements()
+    public void ShuffleReordersAndKeepsTheElements()
     {
         UnityEngine.Random.InitState(3);
         var list = Enumerable.Range(0, 20).ToList();
@@ -559,7 +559,7 @@ public class JobTests : GameTest
     }
 
     [Fact]
-    public void Job16_NullableIsTrueOnlyWhenSet()
+    public void NullableIsTrueOnlyWhenSet()
     {
         global::Nullable none = null;
         Assert.False(none ? true : false);
